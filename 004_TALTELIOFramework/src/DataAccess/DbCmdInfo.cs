@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using TALTELIO.Framework.Convert;
 using TALTELIO.Utils;
 
 namespace TALTELIO.Framework.DataAccess

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Data.OleDb;
 using Oracle.DataAccess.Client;
-using Oracle.DataAccess.Types;
 
 namespace TALTELIO.Framework.DataAccess
 {

@@ -1,0 +1,102 @@
+using System;
+using System.Data;
+using System.Linq;
+using TALTELIO.Belraro.DataSync.Biz;
+using TALTELIO.Framework.DataAccess;
+using TALTELIO.Framework.Model;
+using TALTELIO.Utils;
+using Xunit;
+
+namespace Foundation.Tests
+{
+    public class FoundationTests
+    {
+        static DbProvider Provider { get { return DataSyncConfig.BelraroDbProvider; } }
+
+        static int Sql(string sql, params object[] values)
+        {
+            var names = Enumerable.Range(0, values.Length).Select(i => "v" + i).ToArray();
+            var helper = new DbCmdHelper(Provider, sql, () => DbCmdHelper.CreateParameters(Provider, names).ToArray());
+            helper.DbCmdInfo.CommandType = CommandType.Text;
+            helper.SetParamValues(values);
+            return DbManager.ExecNonQuery(helper);
+        }
+
+        static FoundationTests()
+        {
+            Sql("delete from tb_taltelio_file where file_id between 9001 and 9010");
+            Sql("insert into tb_taltelio_file(file_id, file_name, file_ext, save_path) values (9001, 'a.txt', 5, 'a.txt'), (9002, 'b.docx', 2, null), (9003, 'c.pdf', 4, 'c.pdf')");
+            Sql(@"create or replace function test_paged(p_sortfield varchar, p_sortrule varchar, p_curpage int, p_pagesize int, p_fromid bigint)
+                  returns table(p_records bigint, file_id bigint) as $$
+                    select count(*) over(), f.file_id from tb_taltelio_file f where f.file_id > p_fromid
+                    order by f.file_id offset (p_curpage - 1) * p_pagesize limit p_pagesize $$ language sql");
+        }
+
+        [Fact]
+        public void QueryByGreaterThanID_ReturnsOnlyLaterFiles()
+        {
+            var files = new SpaceFileBiz().QueryByGreaterThanID(9001).Where(f => f.FILE_ID <= 9010).ToList();
+            Assert.Equal(new long[] { 9002, 9003 }, files.Select(f => f.FILE_ID));
+            Assert.Equal("b.docx", files[0].FILE_NAME);
+            Assert.Null(files[0].SAVE_PATH);
+        }
+
+        [Fact]
+        public void OdpDependency_MapsRowsAndServesThemFromCache()
+        {
+            var dependency = Provider.CreateDbDependency<FileRow>("select file_id from tb_taltelio_file where file_id in (9001, 9003) order by file_id",
+                (out FileRow row, DataRow dr) => row = new FileRow { Id = ParseHelper.Parse<long>(dr["file_id"]) });
+            var first = dependency.GetCacheData();
+            Assert.Equal(new long[] { 9001, 9003 }, first.Select(r => r.Id));
+            Assert.Same(first, dependency.GetCacheData());
+        }
+
+        [Fact]
+        public void PagedProcedure_FillsPageFiguresFromOutputParameter()
+        {
+            var helper = new DbCmdHelper(Provider, "test_paged", () => DbCmdHelper.CreateParameters(Provider, true, "fromid").ToArray());
+            var page = new PageInfo { CurrentPage = 2, PageSize = 2 };
+            helper.SetParamValues(new OrderInfo(), page, 9000L);
+            DataTable table = DbManager.ExecutePageDataTable(helper, page);
+            Assert.Equal(9003L, table.Rows.Cast<DataRow>().Single()["file_id"]);
+            Assert.Equal(3, page.Records);
+            Assert.Equal(2, page.TotalPage);
+            Assert.Equal(3L, helper.DbCmdInfo.GetReturnOrOutParamValue(Provider, "RECORDS"));
+        }
+
+        [Fact]
+        public void Parameters_TakeProviderPrefixAndPagingGoesFirst()
+        {
+            Assert.Equal(new[] { "p_sortfield", "p_sortrule", "p_curpage", "p_pagesize", "p_records", "p_id" },
+                DbCmdHelper.CreateParameters(Provider, true, "id").Select(p => p.ParameterName));
+            var sql = new SqlDbProvider("");
+            var ps = DbCmdHelper.CreateParameters(sql, true, "id");
+            Assert.Equal("@id", ps.Last().ParameterName);
+            Assert.Equal(ParameterDirection.Output, ps[4].Direction);
+        }
+
+        [Fact]
+        public void ExecTrans_RollsBackAllWhenOneFails()
+        {
+            var insert = new DbCmdInfo("insert into tb_taltelio_file(file_id) values (9010)", CommandType.Text);
+            var bad = new DbCmdInfo("insert into no_such_table values (1)", CommandType.Text);
+            Assert.False(DbManager.ExecTrans(Provider, insert, bad));
+            Assert.Empty(new SpaceFileBiz().QueryByGreaterThanID(9009).Where(f => f.FILE_ID == 9010));
+        }
+
+        [Fact]
+        public void Parse_GivesDefaultsForDbNullAndConverts()
+        {
+            Assert.Equal(0, ParseHelper.Parse<int>(DBNull.Value));
+            Assert.Null(ParseHelper.Parse<string>(null));
+            Assert.Null(ParseHelper.Parse(DBNull.Value, typeof(int?)));
+            Assert.Equal(12L, ParseHelper.Parse<long>("12"));
+            Assert.Equal(7, ParseHelper.Parse(7L, typeof(int?)));
+        }
+
+        public class FileRow
+        {
+            public long Id { get; set; }
+        }
+    }
+}
