@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Elasticsearch.Net;
 using TALTELIO.Framework.Config;
-using TALTELIO.Framework.Memcached;
 using TALTELIO.Utils;
 using TALTELIO.Framework.Model;
 using Nest;
