@@ -8,6 +8,7 @@ log=$(mktemp)
 
 stop_all() {
     # sites stop
+    bash scripts/site.sh stop examples/MvcSpreadSite
     bash scripts/pg.sh stop
 }
 trap stop_all EXIT
@@ -15,6 +16,7 @@ trap stop_all EXIT
 dotnet build Backend.slnx -nologo -v q || exit 1
 bash scripts/pg.sh start || exit 1
 # sites start
+bash scripts/site.sh start examples/MvcSpreadSite 8091 || exit 1
 
 dotnet test Backend.slnx --no-build -nologo 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}

@@ -18,7 +18,6 @@ using System.Drawing.Design;
 using System.Text.RegularExpressions;
 using FarPoint.Web.Spread;
 using FarPoint.Excel;
-using FarPoint.Web.Spread.Model;
 using System.Xml.Serialization;
 
 namespace FarPoint.Mvc.Spread

@@ -104,7 +104,7 @@ namespace FarPoint.Mvc.Spread
         /// form at init. The form posts back to the same virtual file name.
         /// </summary>
         private const string MVC_SPREAD_PAGE_CONTENT =
-@"<%@ Page Language=""C#"" AutoEventWireup=""true"" Inherits=""FarPoint.Mvc.Spread._MvcSpreadPage_Default"" %>
+@"<%@ Page Language=""C#"" AutoEventWireup=""true"" LinePragmas=""false"" Inherits=""FarPoint.Mvc.Spread._MvcSpreadPage_Default"" %>
 <!DOCTYPE html PUBLIC ""-//W3C//DTD XHTML 1.0 Transitional//EN"" ""http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd"">
 <html xmlns=""http://www.w3.org/1999/xhtml"">
 <head runat=""server"">

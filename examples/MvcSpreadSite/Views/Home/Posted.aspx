@@ -1,0 +1,11 @@
+<%@ Page Language="C#" Inherits="System.Web.Mvc.ViewPage" %>
+<!DOCTYPE html>
+<html>
+<head><title>MVC Spread example: posted</title></head>
+<body>
+    <p id="values"><%: ViewData["values"] %></p>
+    <ul id="log"><% foreach (string line in (IEnumerable<string>)ViewData["log"]) { %><li><%: line %></li><% } %></ul>
+    <form method="post"><%= Html.FpSpread((string)ViewData["id"]) %></form>
+    <p><a href="<%= Url.Action("Index") %>">back</a></p>
+</body>
+</html>
