@@ -8,6 +8,8 @@ log=$(mktemp)
 
 stop_all() {
     # sites stop
+    bash scripts/site.sh stop webservice
+    [ -n "${xvfb:-}" ] && kill "$xvfb"
     bash scripts/site.sh stop examples/MvcSpreadSite
     bash scripts/pg.sh stop
 }
@@ -16,6 +18,8 @@ trap stop_all EXIT
 dotnet build Backend.slnx -nologo -v q || exit 1
 bash scripts/pg.sh start || exit 1
 # sites start
+bash scripts/site.sh start webservice 8085 || exit 1
+Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 & xvfb=$!; export DISPLAY=:97
 bash scripts/site.sh start examples/MvcSpreadSite 8091 || exit 1
 
 dotnet test Backend.slnx --no-build -nologo 2>&1 | tee "$log"

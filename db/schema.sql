@@ -71,3 +71,45 @@ language sql as $$
     order by f.update_time, f.file_id
     limit p_pagesize offset (p_curpage - 1) * p_pagesize
 $$;
+
+-- ---------------------------------------------------------------------------------------------------
+-- Back end web service (issue 3): the wsId -> stored procedures map that ProcData reads through
+-- sp_getwsprocinfos (rows of one wsId in sn order; proc_type 0 Model, 1 PageList, 2 List, 3 NonQuery).
+create table tb_ws_proc (
+    ws_id     varchar(100),
+    sn        int default 0,
+    proc_name varchar(100),
+    proc_type int,
+    para_key  varchar(100),
+    db_conn   varchar(100),
+    list_name varchar(200)
+);
+
+create or replace function sp_getwsprocinfos()
+returns table(ws_id varchar, proc_name varchar, proc_type int, para_key varchar, db_conn varchar, list_name varchar)
+language sql as $$
+    select ws_id, proc_name, proc_type, para_key, db_conn, list_name from tb_ws_proc order by ws_id, sn
+$$;
+
+-- ---------------------------------------------------------------------------------------------------
+-- BatchImport target tree (issue 5): TB_Tree_ObjectInfo's table and BATTARGETTREE, the valid objects as
+-- obj_ID, obj_Name, p_obj_ID (a root has p_obj_ID 0).
+create table tb_tree_object (
+    objectid       int primary key,
+    objectname     varchar(200),
+    pobjectid      int default 0,
+    objecttype     int,
+    objecttypedesc varchar(100),
+    sn             int default 0,
+    isvalid        boolean default true,
+    createtime     varchar(30),
+    updatetime     varchar(30)
+);
+
+create or replace function sp_battargettree()
+returns table("obj_ID" int, "obj_Name" varchar, "p_obj_ID" int)
+language sql as $$
+    select objectid, objectname, pobjectid from tb_tree_object where isvalid order by sn, objectid
+$$;
+
+insert into tb_ws_proc (ws_id, proc_name, proc_type, db_conn) values ('BATTARGETTREE', 'sp_battargettree', 2, 'BelraroDbConn');

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.IO;
 using System.Web;
 using TALTELIO.Framework.Config;
-using TALTELIO.Framework.Convert;
 using TALTELIO.Framework.Data;
 using TALTELIO.Framework.DataAccess;
 using TALTELIO.Framework.Model;
@@ -13,8 +12,6 @@ using TALTELIO.Framework.Model.Sp;
 using TALTELIO.Framework.Web;
 using TALTELIO.Utils;
 using System.Web.Security;
-using TALTELIO.Framework.Memcached;
-using TALTELIO.Utils.Encrypt;
 using TALTELIO.Framework.ElasticSearch;
 using TALTELIO.Framework.Biz;
 
@@ -53,7 +50,6 @@ namespace TALTELIO.Framework
             data.ms = new MsInfo();
             OrderInfo order = new OrderInfo();
             order.ColName = cond.ws.sortField;
-            // sortRule is dereferenced here, so a null value throws before any work is done.
             order.Sort = cond.ws.sortRule.ToString();
 
             PageInfo page = new PageInfo();

@@ -5,7 +5,6 @@ using System.Data;
 using TALTELIO.Framework.Model;
 using TALTELIO.Framework.DataAccess;
 using TALTELIO.Framework.Config;
-using TALTELIO.Framework.Convert;
 
 namespace TALTELIO.Framework.Data
 {

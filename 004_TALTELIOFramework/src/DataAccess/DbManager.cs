@@ -109,6 +109,14 @@ namespace TALTELIO.Framework.DataAccess
         /// </summary>
         public static List<T> GetPageInfos<T>(DbCmdHelper helper, PageInfo page, DataRowFullInfoFun<T> fun)
         {
+            // 命令还没有分页参数时（如按映射调用的存储过程），在前面加上分页参数并填入page
+            if (!helper.DbCmdInfo.Params.Exists(p => p.ParameterName == helper.Provider.ParamPrefix + DbCmdHelper.RecordsParam))
+            {
+                List<IDbDataParameter> ps = DbCmdHelper.CreateParameters(helper.Provider, true);
+                ps[2].Value = page.CurrentPage;
+                ps[3].Value = page.PageSize;
+                helper.DbCmdInfo.Params.InsertRange(0, ps);
+            }
             return DataTableFullInfos(ExecutePageDataTable(helper, page), fun);
         }
 
