@@ -22,7 +22,7 @@ bash scripts/site.sh start webservice 8085 || exit 1
 Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 & xvfb=$!; export DISPLAY=:97
 bash scripts/site.sh start examples/MvcSpreadSite 8091 || exit 1
 
-dotnet test Backend.slnx --no-build -nologo 2>&1 | tee "$log"
+dotnet test Backend.slnx --no-build -nologo -m:1 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}
 passed=$(grep -oE 'Passed: +[0-9]+' "$log" | awk '{s+=$2} END {print s+0}')
 failed=$(grep -oE 'Failed: +[0-9]+' "$log" | awk '{s+=$2} END {print s+0}')

@@ -52,7 +52,7 @@ namespace TALTELIO.Belraro.DataSyncService
             long totalCount = 0;
             var result = _access.ExecuteQuery<TALTELIOFileInfo>(
                 TALTELIO.Framework.ElasticSearch.ElasticSearchQuery.Lk("fILE_ABST", "开发人员", "mmseg")
-                , "xmkfileinfo", 1, 10, out totalCount);
+                , "xmkfileinfo", 1, 10, ref totalCount);
 
             foreach (var a in result)
             {
@@ -163,7 +163,7 @@ namespace TALTELIO.Belraro.DataSyncService
                         fileIndexWriter.DeleteDocuments(LuceneQuery.Eq("FILE_ID", docId).LuQuery);
                     }
                     fileIndexWriter.Commit();
-                    fileIndexWriter.Optimize();
+                    fileIndexWriter.ForceMerge(1);
                     // This writer must be disposed before the second GetIndexWriter call. Lucene
                     // allows only one open writer per index directory because of its write lock.
                     fileIndexWriter.Dispose();
@@ -248,8 +248,7 @@ namespace TALTELIO.Belraro.DataSyncService
                             }
                             // UPDATE_TIME is stored as a numeric field so it can be range-queried
                             // and sorted numerically. A string value would compare by characters.
-                            var numberfield = new Lucene.Net.Documents.NumericField("UPDATE_TIME", Lucene.Net.Documents.Field.Store.YES, true);
-                            numberfield.SetLongValue(ParseHelper.Parse<long>(r["UPDATE_TIME"]));
+                            var numberfield = new Lucene.Net.Documents.Int64Field("UPDATE_TIME", ParseHelper.Parse<long>(r["UPDATE_TIME"]), Lucene.Net.Documents.Field.Store.YES);
                             doc.Add(numberfield);
                             doc.Add(new Lucene.Net.Documents.Field("FILE_ID", filePK, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.NOT_ANALYZED));
                             doc.Add(new Lucene.Net.Documents.Field("FILE_EXT", fileExt.ToString(), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.NOT_ANALYZED));
@@ -276,7 +275,7 @@ namespace TALTELIO.Belraro.DataSyncService
                         }
                     }
                     fileWriter.Commit();
-                    fileWriter.Optimize();
+                    fileWriter.ForceMerge(1);
                     fileWriter.Dispose();
 
 

@@ -84,7 +84,7 @@ namespace TALTELIO.Belraro.DataSyncService
                     DataRowCollection dataRow = data.Rows;
                     long count = 0;
 
-                    LuceneAccess access = new LuceneAccess(DataSyncConfig.TALTELIOFileIndexPath);
+                    LuceneAccess access = new LuceneAccess(DataSyncConfig.TeamFileIndexPath);
 
                     IndexWriter writer = access.GetIndexWriter();
                     // Existing entries for every file in the batch are removed and committed
@@ -96,7 +96,7 @@ namespace TALTELIO.Belraro.DataSyncService
                         writer.DeleteDocuments(LuceneQuery.Eq("FILE_ID", fileID).LuQuery);
                     }
                     writer.Commit();
-                    writer.Optimize();
+                    writer.ForceMerge(1);
                     writer.Dispose();
 
                     writer = access.GetIndexWriter();
@@ -158,8 +158,7 @@ namespace TALTELIO.Belraro.DataSyncService
                             // UPDATE_TIME is also stored as a numeric field so it can be
                             // range-queried. The string UPD_TIME field above comes from a
                             // different column.
-                            NumericField nf = new NumericField("UPDATE_TIME", Field.Store.YES, true);
-                            nf.SetLongValue(ParseHelper.Parse<long>(dr["UPDATE_TIME"]));
+                            Int64Field nf = new Int64Field("UPDATE_TIME", ParseHelper.Parse<long>(dr["UPDATE_TIME"]), Field.Store.YES);
                             doc.Add(nf); //最后一次更新时间
 
 

@@ -50,7 +50,7 @@ namespace TALTELIO.Belraro.InnerElement
                 catch (Exception ex)
                 {
                     // Any failure in one row is logged and the loop goes on to the next row.
-                    LogHelper.WriteLog(LogType.ERROR, "[Tasker.Start:]" + ex.ToString(), null);
+                    LogHelper.WriteLog(LogType.Error, "[Tasker.Start:]" + ex.ToString(), null);
                 }
             }
         }
@@ -65,7 +65,7 @@ namespace TALTELIO.Belraro.InnerElement
             Thread thrd = _taskDict[taskName];
             // Any state other than Running, including Stopped or WaitSleepJoin, gets the same
             // message.
-            if (thrd.ThreadState != ThreadState.Running)
+            if ((thrd.ThreadState & ~ThreadState.Background) != ThreadState.Running)
             {
                 Console.WriteLine("该操作暂不支持，等待后续开发");
             }

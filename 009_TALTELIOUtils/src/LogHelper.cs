@@ -12,8 +12,7 @@ namespace TALTELIO.Utils
         Error,
         Exception,
         BizLog,
-        ErrorLog,
-        ERROR = Error
+        ErrorLog
     }
 
     /// <summary>

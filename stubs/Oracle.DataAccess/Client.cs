@@ -34,6 +34,13 @@ namespace Oracle.DataAccess.Client
         public override void Open() { Inner.Open(); }
         public override void Close() { Inner.Close(); }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                Inner.Dispose();
+            base.Dispose(disposing);
+        }
+
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
         {
             return new OracleTransaction(this, Inner.BeginTransaction(isolationLevel));

@@ -1,0 +1,41 @@
+// Stand-in for XmlBander.Common.Enum.EnumHelper (outside code that can't be had), with the members Tasker calls.
+// It reads an enum file in this plain form:
+//   <Enums><Enum Name="Timers"><Item Class="..." Available="true" Interval="60000" .../></Enum></Enums>
+// GetEnum(name) fills EnumItems with one row per Item of that Enum and one column per attribute name.
+using System.Data;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace XmlBander.Common.Enum
+{
+    public class EnumHelper
+    {
+        private readonly string path;
+
+        public EnumHelper(string path)
+        {
+            this.path = path;
+        }
+
+        public DataTable EnumItems { get; private set; }
+
+        public void GetEnum(string name)
+        {
+            var items = XDocument.Load(path).Root.Elements("Enum").First(e => (string)e.Attribute("Name") == name).Elements("Item");
+            var table = new DataTable(name);
+            foreach (var a in items.SelectMany(i => i.Attributes()))
+            {
+                if (!table.Columns.Contains(a.Name.LocalName))
+                    table.Columns.Add(a.Name.LocalName);
+            }
+            foreach (var item in items)
+            {
+                var row = table.NewRow();
+                foreach (var a in item.Attributes())
+                    row[a.Name.LocalName] = a.Value;
+                table.Rows.Add(row);
+            }
+            EnumItems = table;
+        }
+    }
+}

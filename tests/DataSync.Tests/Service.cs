@@ -1,0 +1,165 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Lucene.Net.Documents;
+using Lucene.Net.Index;
+using Lucene.Net.Search;
+using Npgsql;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DataSync.Tests
+{
+    /// <summary>
+    /// The built service, run as its users run it (mono TALTELIO.Belraro.DataSyncService.exe in its folder), from a
+    /// temporary copy of that folder with its own App.config and Timers.xml, against the PostgreSQL of the test command.
+    /// </summary>
+    sealed class Service : IDisposable
+    {
+        public const string FileTask = "TALTELIOFileLuceneDataUpdater", TeamTask = "TeamFileLuceneDataUpdater";
+        /// <summary>The cursor logged for both tasks before each run; the test rows come after it.</summary>
+        public const long Cursor = 300001010000000000;
+        static readonly string conn = "Host=127.0.0.1;Port=" + (Environment.GetEnvironmentVariable("PGPORT") ?? "55432") +
+                                      ";Username=postgres;Database=belraro";
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "datasync-" + Guid.NewGuid().ToString("N"));
+        readonly StringBuilder output = new StringBuilder();
+        Process process;
+
+        public Service(params string[] timers)
+        {
+            Directory.CreateDirectory(Path.Combine(Dir, "doc"));
+            foreach (var f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
+                File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
+            File.WriteAllText(Path.Combine(Dir, "TALTELIO.Belraro.DataSyncService.exe.config"), "<configuration><connectionStrings>" +
+                "<add name='BelraroDbConn' connectionString='" + conn + "' providerName='Oracle.DataAccess.Client'/></connectionStrings>" +
+                "<appSettings><add key='rootDirectory' value='" + Dir + "/doc/'/><add key='xmkfileindexPath' value='" + Dir + "/xmk'/>" +
+                "<add key='teamfileindexPath' value='" + Dir + "/team'/></appSettings></configuration>");
+            File.WriteAllText(Path.Combine(Dir, "Timers.xml"), "<Enums><Enum Name='Timers'>" + string.Concat(timers) + "</Enum></Enums>");
+            Reset();
+            Sql("insert into tb_datasync_log(task_name, last_upd_time) values (@p0, @p2), (@p1, @p2)", FileTask, TeamTask, Cursor);
+        }
+
+        public static string Timer(string name, string task, bool available = true, int interval = 500)
+        {
+            return string.Format("<Item TimerEnName='{0}' Class='TALTELIO.Belraro.DataSyncService.{1}' Available='{2}' Interval='{3}' RowCount='100'/>",
+                name, task, available, interval);
+        }
+
+        public void Start()
+        {
+            var info = new ProcessStartInfo("mono", "TALTELIO.Belraro.DataSyncService.exe")
+            {
+                WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true,
+                StandardOutputEncoding = Encoding.UTF8
+            };
+            info.EnvironmentVariables["LANG"] = "C.UTF-8";
+            process = Process.Start(info);
+            process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            process.BeginOutputReadLine();
+        }
+
+        public string Output { get { lock (output) return output.ToString(); } }
+
+        public void Type(string line)
+        {
+            process.StandardInput.WriteLine(line);
+        }
+
+        public string Log(string type)
+        {
+            var dir = Path.Combine(Dir, "Log");
+            return !Directory.Exists(dir) ? "" : string.Concat(Directory.GetFiles(dir)
+                .Where(f => Path.GetFileName(f).StartsWith(type + "_", StringComparison.OrdinalIgnoreCase)).Select(File.ReadAllText));
+        }
+
+        /// <summary>Polls until done holds, for a minute at most.</summary>
+        public static void WaitFor(Func<bool> done)
+        {
+            for (var i = 0; i < 600 && !done(); i++)
+                Thread.Sleep(100);
+            Assert.True(done());
+        }
+
+        /// <summary>Writes a document under the configured root and returns its path.</summary>
+        public string Doc(string relative, string text)
+        {
+            var path = Path.Combine(Dir, "doc", relative);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        public static void Row(int id, string savePath, string name, int ext, long updateTime)
+        {
+            Sql("insert into tb_taltelio_file(file_id, save_path, file_name, file_ext, update_time) values (@p0, @p1, @p2, @p3, @p4)",
+                id, savePath, name, ext, updateTime);
+        }
+
+        /// <summary>The task's log rows written by this run, oldest first: last_upd_time and rcd_count.</summary>
+        public static long[][] LogRows(string task)
+        {
+            return Query("select last_upd_time, rcd_count from tb_datasync_log where task_name = @p0 and rcd_count is not null order by end_time", task);
+        }
+
+        /// <summary>The documents of an index whose FILE_ID is fileId.</summary>
+        public Document[] Docs(string index, int fileId)
+        {
+            return Docs(index, "FILE_ID", fileId.ToString());
+        }
+
+        /// <summary>The documents of an index holding the term.</summary>
+        public Document[] Docs(string index, string field, string term)
+        {
+            using (var reader = DirectoryReader.Open(Lucene.Net.Store.FSDirectory.Open(Path.Combine(Dir, index))))
+            {
+                var searcher = new IndexSearcher(reader);
+                return searcher.Search(new TermQuery(new Term(field, term)), 10).ScoreDocs.Select(d => searcher.Doc(d.Doc)).ToArray();
+            }
+        }
+
+        /// <summary>Drops the test rows and the two tasks' log rows.</summary>
+        static void Reset()
+        {
+            Sql("delete from tb_taltelio_file where file_id between 4000 and 4099");
+            Sql("delete from tb_datasync_log where task_name in (@p0, @p1)", FileTask, TeamTask);
+        }
+
+        public static void Sql(string sql, params object[] values)
+        {
+            Query(sql, values);
+        }
+
+        static long[][] Query(string sql, params object[] values)
+        {
+            using (var c = new NpgsqlConnection(conn))
+            using (var cmd = new NpgsqlCommand(sql, c))
+            {
+                c.Open();
+                for (var i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("p" + i, values[i]);
+                using (var r = cmd.ExecuteReader())
+                {
+                    var rows = new System.Collections.Generic.List<long[]>();
+                    while (r.Read())
+                        rows.Add(Enumerable.Range(0, r.FieldCount).Select(i => Convert.ToInt64(r.GetValue(i))).ToArray());
+                    return rows.ToArray();
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            if (process != null && !process.HasExited)
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+            Directory.Delete(Dir, true);
+            Reset();
+        }
+    }
+}
