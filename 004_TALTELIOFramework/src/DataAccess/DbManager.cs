@@ -112,10 +112,8 @@ namespace TALTELIO.Framework.DataAccess
             // 命令还没有分页参数时（如按映射调用的存储过程），在前面加上分页参数并填入page
             if (!helper.DbCmdInfo.Params.Exists(p => p.ParameterName == helper.Provider.ParamPrefix + DbCmdHelper.RecordsParam))
             {
-                List<IDbDataParameter> ps = DbCmdHelper.CreateParameters(helper.Provider, true);
-                ps[2].Value = page.CurrentPage;
-                ps[3].Value = page.PageSize;
-                helper.DbCmdInfo.Params.InsertRange(0, ps);
+                helper.DbCmdInfo.Params.InsertRange(0, DbCmdHelper.CreateParameters(helper.Provider, true));
+                helper.SetParamValues(new OrderInfo(), page);
             }
             return DataTableFullInfos(ExecutePageDataTable(helper, page), fun);
         }
