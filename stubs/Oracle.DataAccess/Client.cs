@@ -114,14 +114,14 @@ namespace Oracle.DataAccess.Client
         {
             if (CommandType != CommandType.StoredProcedure)
                 return Prepared().ExecuteNonQuery();
-            return RunProcedure().Rows.Count;
+            return RunProcedure().Tables[0].Rows.Count;
         }
 
         public override object ExecuteScalar()
         {
             if (CommandType != CommandType.StoredProcedure)
                 return Prepared().ExecuteScalar();
-            DataTable table = RunProcedure();
+            DataTable table = RunProcedure().Tables[0];
             return table.Rows.Count == 0 || table.Columns.Count == 0 ? null : table.Rows[0][0];
         }
 
@@ -141,29 +141,49 @@ namespace Oracle.DataAccess.Client
 
         /// <summary>
         /// Calls the function with the inputs that have a value, by name; the others keep their defaults.
+        /// A void function gives no rows; a function returning refcursors gives one table per cursor.
         /// </summary>
-        private DataTable RunProcedure()
+        private DataSet RunProcedure()
         {
             var inputs = Inner.Parameters.Where(p => p.Direction != ParameterDirection.Output && p.Value != null).ToList();
             var args = inputs.Select(p => p.ParameterName.TrimStart(':', '@') + " => :" + p.ParameterName.TrimStart(':', '@'));
-            var table = new DataTable();
-            using (var cmd = new NpgsqlCommand("select * from " + CommandText + "(" + string.Join(", ", args) + ")", Inner.Connection, Inner.Transaction))
+            var data = new DataSet();
+            var table = data.Tables.Add();
+            // Cursors live only inside a transaction: a command without one runs in its own.
+            using (var own = Inner.Transaction == null ? Inner.Connection.BeginTransaction() : null)
+            using (var cmd = new NpgsqlCommand("select * from " + CommandText + "(" + string.Join(", ", args) + ")", Inner.Connection, Inner.Transaction ?? own))
             {
                 cmd.CommandTimeout = Inner.CommandTimeout;
                 foreach (var p in inputs)
                     cmd.Parameters.Add(p.Clone());
+                string type;
                 using (var reader = cmd.ExecuteReader())
-                    table.Load(reader);
+                {
+                    type = reader.GetDataTypeName(0);
+                    if (type != "void")
+                        table.Load(reader);
+                }
+                if (type == "refcursor")
+                {
+                    foreach (DataRow row in table.Rows)
+                        using (var fetch = new NpgsqlCommand("fetch all in \"" + row[0].ToString().Replace("\"", "\"\"") + "\"", cmd.Connection, cmd.Transaction))
+                        using (var reader = fetch.ExecuteReader())
+                            data.Tables.Add().Load(reader);
+                    if (data.Tables.Count > 1)
+                        data.Tables.Remove(table);
+                }
+                if (own != null)
+                    own.Commit();
             }
             foreach (NpgsqlParameter p in Inner.Parameters)
             {
                 if (p.Direction == ParameterDirection.Input)
                     continue;
                 string column = p.ParameterName.TrimStart(':', '@');
-                if (table.Columns.Contains(column))
-                    p.Value = table.Rows.Count == 0 ? System.DBNull.Value : table.Rows[0][column];
+                if (data.Tables[0].Columns.Contains(column))
+                    p.Value = data.Tables[0].Rows.Count == 0 ? System.DBNull.Value : data.Tables[0].Rows[0][column];
             }
-            return table;
+            return data;
         }
     }
 

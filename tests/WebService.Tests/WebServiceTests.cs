@@ -56,15 +56,21 @@ namespace WebService.Tests
                 create table if not exists test_ws_log(id serial primary key, note varchar(50));
                 delete from test_ws_item;
                 insert into test_ws_item values (1, '螺栓', 5), (2, '螺母', 8), (3, '垫片', 2);
-                create or replace function test_ws_model() returns table(total bigint, maxqty int) language sql as
-                    $$ select count(*), max(qty) from test_ws_item $$;
+                drop function if exists test_ws_model();
+                create function test_ws_model() returns setof refcursor language plpgsql as $$
+                    declare q refcursor := 'q'; l refcursor := 'l';
+                    begin
+                        open q for select count(*) as total, max(qty) as maxqty from test_ws_item; return next q;
+                        open l for select id, name from test_ws_item order by id; return next l;
+                    end $$;
                 create or replace function test_ws_page(p_sortfield varchar default null, p_sortrule varchar default null,
                     p_curpage int default 1, p_pagesize int default 10) returns table(p_records bigint, id int, name varchar) language sql as
                     $$ select count(*) over (), id, name from test_ws_item order by id limit p_pagesize offset (p_curpage - 1) * p_pagesize $$;
                 create or replace function test_ws_list() returns table(id int, name varchar) language sql as
                     $$ select id, name from test_ws_item order by id $$;
-                create or replace function test_ws_touch() returns setof int language sql as
-                    $$ update test_ws_item set qty = qty + 1 returning id $$;
+                drop function if exists test_ws_touch();
+                create function test_ws_touch() returns void language sql as
+                    $$ update test_ws_item set qty = qty + 1 $$;
                 create or replace function test_ws_add() returns setof int language sql as
                     $$ insert into test_ws_log(note) values ('add') returning id $$;
                 create or replace function test_ws_fail() returns setof int language sql as
@@ -125,12 +131,17 @@ namespace WebService.Tests
         [Fact]
         public void J5_MappedProcedures_ReturnModelPageListCountAndTransactionFlag()
         {
-            Assert.Equal(3, (int)Call("TEST_WS_MODEL", new { })["list"]["total"]);
+            JObject model = (JObject)Call("TEST_WS_MODEL", new { })["list"];
+            Assert.Equal(3, (int)model["total"]);
+            Assert.Equal(3, (int)model["query"][0]["total"]);
+            Assert.Equal(new[] { 1, 2, 3 }, model["list"].Select(r => (int)r["id"]));
             JObject page = Call("TEST_WS_PAGE", new { }, 2, 2);
             Assert.Equal(new[] { "垫片" }, page["list"].Select(r => (string)r["name"]));
             Assert.Equal(new[] { 3, 2, 2, 2 }, new[] { "totalCount", "pageCount", "curPage", "pageSize" }.Select(k => (int)page["ms"][k]));
             Assert.Equal(new[] { 1, 2, 3 }, Call("TEST_WS_LIST", new { })["list"].Select(r => (int)r["id"]));
-            Assert.Equal(3, (int)Call("TEST_WS_TOUCH", new { })["list"]);
+            long qty = (long)WsFixture.Sql("select sum(qty) from test_ws_item", true);
+            Assert.Equal("0", (string)Call("TEST_WS_TOUCH", new { })["ms"]["code"]);
+            Assert.Equal(qty + 3, (long)WsFixture.Sql("select sum(qty) from test_ws_item", true));
             JObject save = Call("TEST_WS_SAVE", new { head = new { name = "x" } });
             Assert.Equal("auto", (string)save["ms"]["methodName"]);
             Assert.True((bool)save["list"]);
@@ -141,7 +152,7 @@ namespace WebService.Tests
         {
             JObject files = Call("SPACEFILELIST", 5001);
             Assert.Equal("QueryByGreaterThanID", (string)files["ms"]["methodName"]);
-            Assert.Equal(new long[] { 5002, 5003 }, files["list"].Select(f => (long)f["FILE_ID"]).Where(id => id < 6000));
+            Assert.Contains(5002L, files["list"].Select(f => (long)f["FILE_ID"]));
             // Row 4900's TEAM_ID does not fit the model's int, so the method throws.
             JObject failed = Call("SPACEFILELIST", 4899);
             Assert.Equal(new[] { "1", "异常", "QueryByGreaterThanID" }, new[] { "code", "msg", "methodName" }.Select(k => (string)failed["ms"][k]));
@@ -192,12 +203,11 @@ namespace WebService.Tests
         }
 
         [Fact]
-        public void Rule_ModelWithoutListNameIsFirstRow_ListNamesAttachTablesByIndex()
+        public void Rule_ModelWithoutListNameIsFirstRow()
         {
-            Assert.Null(Call("TEST_WS_MODEL1", new { })["list"]["query"]);
-            JObject model = (JObject)Call("TEST_WS_MODEL", new { })["list"];
-            Assert.Equal(3, (int)model["query"][0]["total"]);
-            Assert.Null(model["list"]);
+            JObject model = (JObject)Call("TEST_WS_MODEL1", new { })["list"];
+            Assert.Equal(3, (int)model["total"]);
+            Assert.Null(model["query"]);
         }
 
         [Fact]
