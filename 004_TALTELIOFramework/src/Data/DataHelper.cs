@@ -126,6 +126,7 @@ namespace TALTELIO.Framework.Data
         /// <returns></returns>
         public static object ExecProc(ProcInfo procInfo, Dictionary<string, object> paras, OrderInfo order, PageInfo page)
         {
+            procInfo.ParaValueDict = paras;
             DbCmdHelper cmdhlper = GetCmd(procInfo);
             if (procInfo.ProcType == ProcType.Model)
             {
