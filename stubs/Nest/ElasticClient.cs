@@ -5,8 +5,8 @@
 // lower-cased (FILE_ABST -> fILE_ABST); its id is its "id" property when it has one, else a new one.
 // Index<T> without an index or type uses the settings' default index and the class name lower-cased.
 // Text is split into lower-case tokens (runs of letters and digits; each CJK character on its own) for
-// match, multi_match, highlight and suggest; term and terms match a whole value or one of its tokens;
-// range, sort and facets read whole values.
+// match, multi_match and highlight; term and terms match a number or a boolean by value, a text whole or
+// by one of its tokens; range, sort and facets read whole values.
 using System;
 using System.Collections.Generic;
 using System.Linq;

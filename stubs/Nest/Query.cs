@@ -64,7 +64,6 @@ namespace Nest
 
     public static class Query<T> where T : class
     {
-        /// <summary>Matches a value equal to the term, or a text holding it as one of its tokens.</summary>
         public static BaseQuery Term(string field, object value)
         {
             return Terms(field, Convert.ToString(value, CultureInfo.InvariantCulture));
@@ -72,9 +71,20 @@ namespace Nest
 
         public static BaseQuery Terms(string field, params string[] terms)
         {
-            return new BaseQuery(s => Store.Values(s, field).Any(v =>
-                terms.Contains(Store.Text(v)) || Store.Tokens(Store.Text(v)).Intersect(terms).Any()) ? 1 : 0,
+            return new BaseQuery(s => Store.Values(s, field).Any(v => terms.Any(t => Equal(v, t))) ? 1 : 0,
                 terms.SelectMany(Store.Tokens));
+        }
+
+        /// <summary>A number or a boolean equals the term by value; a text equals it whole or as one of its tokens.</summary>
+        private static bool Equal(JToken v, string term)
+        {
+            double number;
+            bool flag;
+            if (v.Type == JTokenType.Integer || v.Type == JTokenType.Float)
+                return double.TryParse(term, NumberStyles.Float, CultureInfo.InvariantCulture, out number) && number == (double)v;
+            if (v.Type == JTokenType.Boolean)
+                return bool.TryParse(term, out flag) && flag == (bool)v;
+            return Store.Text(v) == term || Store.Tokens(Store.Text(v)).Contains(term);
         }
 
         public static BaseQuery Match(Func<MatchQueryDescriptor<T>, MatchQueryDescriptor<T>> selector)

@@ -1,5 +1,5 @@
 // Stand-in for the NEST 1.x search members TALTELIO.Framework's ElasticSearchDataAccess calls: SearchDescriptor<T>
-// (query, filter, fields, sort, from/size, index/type, highlight, term suggest, terms facet),
+// (query, filter, fields, sort, from/size, index/type, highlight, terms facet; a term suggest is taken and not run),
 // DeleteByQueryDescriptor<T>, QueryResponse<T>, FacetItem and TermItem. A search runs over the in-process store
 // (see ElasticClient.cs). With no sort, hits come by score, best first; with no type, the descriptor's class
 // lower-cased names it, and a search over object reads every type of the index.
@@ -21,7 +21,6 @@ namespace Nest
         private int _from, _size = 10;
         private string _index, _type;
         private readonly List<HighlightFieldDescriptor<T>> _highlights = new List<HighlightFieldDescriptor<T>>();
-        private readonly Dictionary<string, TermSuggestDescriptor<T>> _suggests = new Dictionary<string, TermSuggestDescriptor<T>>();
         private readonly List<KeyValuePair<string, string>> _facets = new List<KeyValuePair<string, string>>();
 
         public SearchDescriptor<T> Query(Func<QueryDescriptor<T>, BaseQuery> query) { _query = query(new QueryDescriptor<T>()); return this; }
@@ -56,9 +55,10 @@ namespace Nest
             return this;
         }
 
+        /// <summary>A term suggestion is taken and not computed: nothing reads one.</summary>
         public SearchDescriptor<T> SuggestTerm(string name, Func<TermSuggestDescriptor<T>, TermSuggestDescriptor<T>> suggest)
         {
-            _suggests[name] = suggest(new TermSuggestDescriptor<T>());
+            suggest(new TermSuggestDescriptor<T>());
             return this;
         }
 
@@ -115,10 +115,6 @@ namespace Nest
                 }
                 if (fragments.Count > 0) response.Highlights[doc.Id] = fragments;
             }
-            foreach (var suggest in _suggests)
-            {
-                response.Suggest[suggest.Key] = suggest.Value.Suggest(docs);
-            }
             return response;
         }
 
@@ -166,50 +162,15 @@ namespace Nest
         public HighlightFieldDescriptor<T> BoundaryMaxSize(int size) { return this; }
     }
 
-    /// <summary>
-    /// Term suggester: for each token of the text, the field's terms at most two edits away, nearest first, then
-    /// the most frequent. Popular suggests terms found in more documents than the token; otherwise only a
-    /// token no document holds gets suggestions.
-    /// </summary>
     public class TermSuggestDescriptor<T> where T : class
     {
-        private string _text, _field;
-        private int _size = 5;
-        private bool _popular;
+        public TermSuggestDescriptor<T> SuggestMode(SuggestMode mode) { return this; }
 
-        public TermSuggestDescriptor<T> SuggestMode(SuggestMode mode) { _popular = mode == Elasticsearch.Net.SuggestMode.Popular; return this; }
+        public TermSuggestDescriptor<T> Text(string text) { return this; }
 
-        public TermSuggestDescriptor<T> Text(string text) { _text = text; return this; }
+        public TermSuggestDescriptor<T> Size(int size) { return this; }
 
-        public TermSuggestDescriptor<T> Size(int size) { _size = size; return this; }
-
-        public TermSuggestDescriptor<T> OnField(string field) { _field = field; return this; }
-
-        internal List<string> Suggest(List<Store.Doc> docs)
-        {
-            var freq = docs.SelectMany(d => Store.FieldTokens(d.Source, _field)).GroupBy(t => t).ToDictionary(g => g.Key, g => g.Count());
-            var options = new List<string>();
-            foreach (string token in Store.Tokens(_text))
-            {
-                int own = freq.ContainsKey(token) ? freq[token] : 0;
-                if (!_popular && own > 0) continue;
-                options.AddRange(freq.Where(f => f.Key != token && f.Value > (_popular ? own : 0))
-                    .Select(f => new { f.Key, f.Value, Edits = Edits(token, f.Key) }).Where(x => x.Edits <= 2)
-                    .OrderBy(x => x.Edits).ThenByDescending(x => x.Value).Take(_size).Select(x => x.Key));
-            }
-            return options;
-        }
-
-        private static int Edits(string a, string b)
-        {
-            var d = new int[a.Length + 1, b.Length + 1];
-            for (int i = 0; i <= a.Length; i++) d[i, 0] = i;
-            for (int j = 0; j <= b.Length; j++) d[0, j] = j;
-            for (int i = 1; i <= a.Length; i++)
-                for (int j = 1; j <= b.Length; j++)
-                    d[i, j] = Math.Min(Math.Min(d[i - 1, j] + 1, d[i, j - 1] + 1), d[i - 1, j - 1] + (a[i - 1] == b[j - 1] ? 0 : 1));
-            return d[a.Length, b.Length];
-        }
+        public TermSuggestDescriptor<T> OnField(string field) { return this; }
     }
 
     public class TermFacetDescriptor<T> where T : class
@@ -241,9 +202,6 @@ namespace Nest
 
         /// <summary>Document id, then field, then its marked fragments.</summary>
         public Dictionary<string, Dictionary<string, List<string>>> Highlights { get; } = new Dictionary<string, Dictionary<string, List<string>>>();
-
-        /// <summary>Suggestion name, then the suggested terms.</summary>
-        public Dictionary<string, List<string>> Suggest { get; } = new Dictionary<string, List<string>>();
 
         public IEnumerable<F> FacetItems<F>(string name) where F : FacetItem
         {

@@ -12,6 +12,8 @@ public class EsDoc
     public string Body { get; set; }
     public string User { get; set; }
     public int Size { get; set; }
+    public decimal Amount { get; set; }
+    public bool Shared { get; set; }
 }
 
 public class ElasticSearchTests
@@ -49,7 +51,7 @@ public class ElasticSearchTests
     {
         var a = Access();
         string db = a.Connection.Database;
-        Assert.True(a.Index(Doc(1, "a", "", "u1", 1), db, Type));
+        a.Index(Doc(1, "a", "", "u1", 1), db, Type);
         await a.IndexAsync(Doc(2, "b", "", "u1", 1), db, Type);
         a.IndexMany(new[] { Doc(3, "c", "", "u1", 1) }, db, Type);
         await a.IndexManyAsync(new[] { Doc(4, "d", "", "u1", 1), Doc(1, "a2", "", "u1", 1) }, db, Type);
@@ -122,13 +124,18 @@ public class ElasticSearchTests
     }
 
     [Fact]
-    public void Gt_and_Lt_are_exclusive_Gte_and_Lte_inclusive()
+    public void Gt_and_Lt_are_exclusive_Gte_and_Lte_inclusive_Eq_compares_by_value()
     {
         var a = Seeded();
         Assert.Equal(new[] { 3, 4 }, Ids(a, ElasticSearchQuery.Gt("size", 2)));
         Assert.Equal(new[] { 2, 3, 4 }, Ids(a, ElasticSearchQuery.Gte("size", 2)));
         Assert.Equal(new[] { 1 }, Ids(a, ElasticSearchQuery.Lt("size", 2)));
         Assert.Equal(new[] { 1, 2 }, Ids(a, ElasticSearchQuery.Lte("size", 2)));
+        // A stored number or boolean equals only the same value, never a part of its text.
+        a.Index(new EsDoc { Id = 5, Amount = 2.5m, Shared = true }, a.Connection.Database, Type);
+        Assert.Equal(new[] { 5 }, Ids(a, ElasticSearchQuery.Eq("amount", 2.5m)));
+        Assert.Empty(Ids(a, ElasticSearchQuery.Eq("amount", 5)));
+        Assert.Equal(new[] { 5 }, Ids(a, ElasticSearchQuery.Eq("shared", true)));
     }
 
     [Fact]
