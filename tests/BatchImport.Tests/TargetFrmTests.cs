@@ -59,22 +59,13 @@ namespace BatchImport.Tests
                 TreeNode grandchild = tree.Nodes["8001"].Nodes["8003"].Nodes["8004"];
                 Assert.Equal("测试图纸组", grandchild.Text);
                 Assert.True(tree.Nodes["8001"].IsExpanded);
-                tree.SelectedNode = grandchild;
-                Assert.Equal("测试图纸组 8004", picked.Last());
-            }
-        }
-
-        [Fact]
-        public void TreeRules_RootsHaveParentZero_ChildrenSitUnderTheirParent_OrphansAreLeftOut()
-        {
-            using (var frm = new TargetFrm())
-            {
-                TreeView tree = Load(frm);
-                string[] mine = tree.Nodes.Cast<TreeNode>().Select(n => n.Name).Where(n => n.StartsWith("800")).ToArray();
-                Assert.Equal(new[] { "8001", "8002" }, mine);
+                // Roots have parent 0, children sit under their parent, orphans are left out.
+                Assert.Equal(new[] { "8001", "8002" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Name).Where(n => n.StartsWith("800")));
                 Assert.Equal(new[] { "8003" }, tree.Nodes["8001"].Nodes.Cast<TreeNode>().Select(n => n.Name));
                 Assert.Empty(tree.Nodes["8002"].Nodes);
                 Assert.Empty(tree.Nodes.Find("8005", true));
+                tree.SelectedNode = grandchild;
+                Assert.Equal("测试图纸组 8004", picked.Last());
             }
         }
     }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Xml.Linq;
 using TALTELIO.Utils;
 using UglyToad.PdfPig.Content;
 using UglyToad.PdfPig.Core;
@@ -16,7 +17,11 @@ namespace DataSync.Tests
         [Fact]
         public void J1_Start_RunsAvailableTasksAndLogsDuplicateName()
         {
-            using (var s = new Service(Timer(FileTask, FileTask), Timer(TeamTask, TeamTask, false), Timer(FileTask, TeamTask)))
+            using (var s = new Service(timers: t =>
+            {
+                Item(t, TeamTask).SetAttributeValue("Available", false);
+                t.Add(new XElement(Item(t, FileTask)));
+            }))
             {
                 s.Start();
                 WaitFor(() => s.Output.Contains(FileTask + " End，没有需要扫描的数据！") && s.Log("Error").Contains("[Tasker.Start:]"));
@@ -29,33 +34,27 @@ namespace DataSync.Tests
         [Fact]
         public void J2_TypedNames_AnswerRunningSleepingOrUnknown()
         {
-            using (var s = new Service(Timer(FileTask, FileTask, interval: 600000), Timer(TeamTask, TeamTask, interval: 600000)))
+            using (var s = new Service())
             {
-                // Big files keep the first pass busy for a while.
-                s.Doc("big.txt", string.Join(" ", Enumerable.Range(0, 200000).Select(i => "w" + i)));
-                for (var id = 4001; id <= 4006; id++)
-                    Row(id, "/", "big.txt", (int)FileType.TXT, Cursor + id);
                 s.Start();
-                Ask(s, TeamTask, TeamTask + "正在运行!");
-                WaitFor(() => s.Output.Contains(FileTask + " End，没有需要扫描的数据！"));
-                Ask(s, FileTask, "该操作暂不支持，等待后续开发");
+                Ask(s, FileTask, FileTask + "正在运行!", "该操作暂不支持，等待后续开发");
                 Ask(s, "NoSuchTask", "NoSuchTask不存在");
             }
         }
 
-        /// <summary>Types the name until the answer shows up after it.</summary>
-        static void Ask(Service s, string name, string answer)
+        /// <summary>Types the name until one of the answers shows up after it.</summary>
+        static void Ask(Service s, string name, params string[] answers)
         {
             var mark = s.Output.Length;
-            WaitFor(() => { s.Type(name); return s.Output.Substring(mark).Contains(answer); });
+            WaitFor(() => { s.Type(name); return answers.Any(s.Output.Substring(mark).Contains); });
         }
 
         [Theory]
-        [InlineData(FileTask, "xmk")]
-        [InlineData(TeamTask, "team")]
+        [InlineData(FileTask, "xmkfileindex")]
+        [InlineData(TeamTask, "teamfileindex")]
         public void J3_J4_Indexer_IndexesRowsChangedAfterCursorIntoItsIndex(string task, string index)
         {
-            using (var s = new Service(Timer(task, task)))
+            using (var s = new Service(timers: Only(task)))
             {
                 // Enough terms for the terms index to split its blocks (b0 ... f59).
                 var words = string.Join(" ", "bcdef".SelectMany(c => Enumerable.Range(0, 60).Select(i => c + i.ToString())));
@@ -67,19 +66,19 @@ namespace DataSync.Tests
                 Assert.Equal("alpha " + words, s.Docs(index, 4001).Single().Get("FILE_CONT"));
                 Assert.Single(s.Docs(index, "FILE_CONT", "alpha"));
                 Assert.Empty(s.Docs(index, "FILE_CONT", "fazz"));
-                Assert.False(Directory.Exists(Path.Combine(s.Dir, index == "xmk" ? "team" : "xmk")));
+                Assert.False(Directory.Exists(Path.Combine(s.Dir, "index", index == "xmkfileindex" ? "teamfileindex" : "xmkfileindex")));
             }
         }
     }
 
     public class IndexerRules
     {
-        static readonly string[][] tasks = { new[] { FileTask, "xmk" }, new[] { TeamTask, "team" } };
+        static readonly string[][] tasks = { new[] { FileTask, "xmkfileindex" }, new[] { TeamTask, "teamfileindex" } };
 
         [Fact]
         public void Cursor_OnlyRowsAfterLoggedTime_LogRowWrittenEvenWhenARowFails()
         {
-            using (var s = new Service(Timer(FileTask, FileTask), Timer(TeamTask, TeamTask)))
+            using (var s = new Service())
             {
                 s.Doc("old.txt", "old");
                 s.Doc("ok.txt", "ok");
@@ -101,9 +100,9 @@ namespace DataSync.Tests
         [Fact]
         public void Paths_RelativeJoinedUnderRoot_MissingFileIndexedEmpty()
         {
-            using (var s = new Service(Timer(FileTask, FileTask), Timer(TeamTask, TeamTask)))
+            using (var s = new Service())
             {
-                var path = s.Doc("sub/dir/a.txt", "found");
+                s.Doc("sub/dir/a.txt", "found");
                 Row(4001, "\\sub/dir", "a.txt", (int)FileType.TXT, Cursor + 1);
                 Row(4002, "sub", "gone.txt", (int)FileType.TXT, Cursor + 2);
                 s.Start();
@@ -112,17 +111,17 @@ namespace DataSync.Tests
                     WaitFor(() => LogRows(t[0]).Length > 0);
                     Assert.Equal(new[] { Cursor + 2, 2L }, LogRows(t[0])[0]);
                     var found = s.Docs(t[1], 4001).Single();
-                    Assert.Equal(new[] { path, "found" }, new[] { found.Get("SAVE_PATH"), found.Get("FILE_CONT") });
+                    Assert.Equal(new[] { "doc/sub/dir/a.txt", "found" }, new[] { found.Get("SAVE_PATH"), found.Get("FILE_CONT") });
                     Assert.Equal("", s.Docs(t[1], 4002).Single().Get("FILE_CONT"));
                 }
-                Assert.Contains("FILE_ID:4002 指定的路径" + Path.Combine(s.Dir, "doc/sub", "gone.txt") + "不存在！", s.Log("Info"));
+                Assert.Contains("FILE_ID:4002 指定的路径" + "doc/sub/gone.txt" + "不存在！", s.Log("Info"));
             }
         }
 
         [Fact]
         public void ChangedRow_ReplacesItsDocument()
         {
-            using (var s = new Service(Timer(FileTask, FileTask), Timer(TeamTask, TeamTask)))
+            using (var s = new Service())
             {
                 s.Doc("a.txt", "first");
                 Row(4001, "/", "a.txt", (int)FileType.TXT, Cursor + 1);

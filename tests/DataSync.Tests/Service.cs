@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Xml.Linq;
 using Lucene.Net.Documents;
 using Lucene.Net.Index;
 using Lucene.Net.Search;
@@ -16,37 +17,48 @@ namespace DataSync.Tests
 {
     /// <summary>
     /// The built service, run as its users run it (mono TALTELIO.Belraro.DataSyncService.exe in its folder), from a
-    /// temporary copy of that folder with its own App.config and Timers.xml, against the PostgreSQL of the test command.
+    /// temporary copy of that folder with the shipped exe.config and Timers.xml, against the PostgreSQL of the test command.
+    /// Documents go under its rootDirectory (doc/), the indexes under index/xmkfileindex and index/teamfileindex.
     /// </summary>
     sealed class Service : IDisposable
     {
         public const string FileTask = "TALTELIOFileLuceneDataUpdater", TeamTask = "TeamFileLuceneDataUpdater";
         /// <summary>The cursor logged for both tasks before each run; the test rows come after it.</summary>
         public const long Cursor = 300001010000000000;
-        static readonly string conn = "Host=127.0.0.1;Port=" + (Environment.GetEnvironmentVariable("PGPORT") ?? "55432") +
-                                      ";Username=postgres;Database=belraro";
+        static readonly string port = Environment.GetEnvironmentVariable("PGPORT") ?? "55432";
+        static readonly string conn = "Host=127.0.0.1;Port=" + port + ";Username=postgres;Database=belraro";
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "datasync-" + Guid.NewGuid().ToString("N"));
         readonly StringBuilder output = new StringBuilder();
         Process process;
 
-        public Service(params string[] timers)
+        /// <summary>Every task runs with the interval; timers makes the test's other changes to the shipped tasks.</summary>
+        public Service(int interval = 500, Action<XElement> timers = null)
         {
             Directory.CreateDirectory(Path.Combine(Dir, "doc"));
             foreach (var f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
                 File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
-            File.WriteAllText(Path.Combine(Dir, "TALTELIO.Belraro.DataSyncService.exe.config"), "<configuration><connectionStrings>" +
-                "<add name='BelraroDbConn' connectionString='" + conn + "' providerName='Oracle.DataAccess.Client'/></connectionStrings>" +
-                "<appSettings><add key='rootDirectory' value='" + Dir + "/doc/'/><add key='xmkfileindexPath' value='" + Dir + "/xmk'/>" +
-                "<add key='teamfileindexPath' value='" + Dir + "/team'/></appSettings></configuration>");
-            File.WriteAllText(Path.Combine(Dir, "Timers.xml"), "<Enums><Enum Name='Timers'>" + string.Concat(timers) + "</Enum></Enums>");
+            var config = Path.Combine(Dir, "TALTELIO.Belraro.DataSyncService.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("Port=55432", "Port=" + port));
+            var xml = XDocument.Load(Path.Combine(Dir, "Timers.xml"));
+            foreach (var item in xml.Descendants("Item"))
+                item.SetAttributeValue("Interval", interval);
+            if (timers != null)
+                timers(xml.Root.Element("Enum"));
+            xml.Save(Path.Combine(Dir, "Timers.xml"));
             Reset();
             Sql("insert into tb_datasync_log(task_name, last_upd_time) values (@p0, @p2), (@p1, @p2)", FileTask, TeamTask, Cursor);
         }
 
-        public static string Timer(string name, string task, bool available = true, int interval = 500)
+        /// <summary>The shipped task named name.</summary>
+        public static XElement Item(XElement timers, string name)
         {
-            return string.Format("<Item TimerEnName='{0}' Class='TALTELIO.Belraro.DataSyncService.{1}' Available='{2}' Interval='{3}' RowCount='100'/>",
-                name, task, available, interval);
+            return timers.Elements("Item").Single(i => (string)i.Attribute("TimerEnName") == name);
+        }
+
+        /// <summary>Only the task runs: the other is made unavailable.</summary>
+        public static Action<XElement> Only(string task)
+        {
+            return t => Item(t, task == FileTask ? TeamTask : FileTask).SetAttributeValue("Available", false);
         }
 
         public void Start()
@@ -114,7 +126,7 @@ namespace DataSync.Tests
         /// <summary>The documents of an index holding the term.</summary>
         public Document[] Docs(string index, string field, string term)
         {
-            using (var reader = DirectoryReader.Open(Lucene.Net.Store.FSDirectory.Open(Path.Combine(Dir, index))))
+            using (var reader = DirectoryReader.Open(Lucene.Net.Store.FSDirectory.Open(Path.Combine(Dir, "index", index))))
             {
                 var searcher = new IndexSearcher(reader);
                 return searcher.Search(new TermQuery(new Term(field, term)), 10).ScoreDocs.Select(d => searcher.Doc(d.Doc)).ToArray();

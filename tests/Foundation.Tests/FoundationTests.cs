@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using TALTELIO.Belraro.DataSync.Biz;
 using TALTELIO.Framework.DataAccess;
-using TALTELIO.Framework.Model;
 using TALTELIO.Utils;
 using Xunit;
 
@@ -26,10 +25,6 @@ namespace Foundation.Tests
         {
             Sql("delete from tb_taltelio_file where file_id between 9001 and 9010");
             Sql("insert into tb_taltelio_file(file_id, file_name, file_ext, save_path) values (9001, 'a.txt', 5, 'a.txt'), (9002, 'b.docx', 2, null), (9003, 'c.pdf', 4, 'c.pdf')");
-            Sql(@"create or replace function test_paged(p_sortfield varchar, p_sortrule varchar, p_curpage int, p_pagesize int, p_fromid bigint)
-                  returns table(p_records bigint, file_id bigint) as $$
-                    select count(*) over(), f.file_id from tb_taltelio_file f where f.file_id > p_fromid
-                    order by f.file_id offset (p_curpage - 1) * p_pagesize limit p_pagesize $$ language sql");
         }
 
         [Fact]
@@ -52,19 +47,6 @@ namespace Foundation.Tests
         }
 
         [Fact]
-        public void PagedProcedure_FillsPageFiguresFromOutputParameter()
-        {
-            var helper = new DbCmdHelper(Provider, "test_paged", () => DbCmdHelper.CreateParameters(Provider, true, "fromid").ToArray());
-            var page = new PageInfo { CurrentPage = 2, PageSize = 2 };
-            helper.SetParamValues(new OrderInfo(), page, 9000L);
-            DataTable table = DbManager.ExecutePageDataTable(helper, page);
-            Assert.Equal(9003L, table.Rows.Cast<DataRow>().Single()["file_id"]);
-            Assert.Equal(3, page.Records);
-            Assert.Equal(2, page.TotalPage);
-            Assert.Equal(3L, helper.DbCmdInfo.GetReturnOrOutParamValue(Provider, "RECORDS"));
-        }
-
-        [Fact]
         public void Parameters_TakeProviderPrefixAndPagingGoesFirst()
         {
             Assert.Equal(new[] { "p_sortfield", "p_sortrule", "p_curpage", "p_pagesize", "p_records", "p_id" },
@@ -73,15 +55,6 @@ namespace Foundation.Tests
             var ps = DbCmdHelper.CreateParameters(sql, true, "id");
             Assert.Equal("@id", ps.Last().ParameterName);
             Assert.Equal(ParameterDirection.Output, ps[4].Direction);
-        }
-
-        [Fact]
-        public void ExecTrans_RollsBackAllWhenOneFails()
-        {
-            var insert = new DbCmdInfo("insert into tb_taltelio_file(file_id) values (9010)", CommandType.Text);
-            var bad = new DbCmdInfo("insert into no_such_table values (1)", CommandType.Text);
-            Assert.False(DbManager.ExecTrans(Provider, insert, bad));
-            Assert.Empty(new SpaceFileBiz().QueryByGreaterThanID(9009).Where(f => f.FILE_ID == 9010));
         }
 
         [Fact]

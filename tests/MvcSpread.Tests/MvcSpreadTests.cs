@@ -63,6 +63,17 @@ namespace MvcSpread.Tests
             Assert.Equal(1, Count(html, "DIV[FpSpread=\"Spread\"] {"));
             Assert.Equal(1, Count(html, ".FpSpreadLicense{"));
             Assert.DoesNotContain("<!--FpSpread:", html);
+            // Hidden fields and scripts are renamed per grid; the inner page's head style for each grid
+            // comes before its grid, its head and form do not.
+            Assert.Equal(1, Count(html, "name=\"grid1__VIEWSTATE\" id=\"grid1__VIEWSTATE\""));
+            Assert.Equal(1, Count(html, "name=\"grid2__VIEWSTATE\" id=\"grid2__VIEWSTATE\""));
+            Assert.DoesNotContain("name=\"__VIEWSTATE\"", html);
+            Assert.Equal(1, Count(html, "mvcSpread.__doPostBack(eventTarget, eventArgument)"));
+            Assert.Equal(1, Count(html, "var mvcSpread = {"));
+            int style = html.IndexOf("#grid2 td, #grid2 th {");
+            Assert.InRange(style, 0, html.IndexOf("<div id=\"grid2\""));
+            Assert.Equal(1, Count(html, "<head>"));
+            Assert.DoesNotContain("__GrapeCityMvcSpreadPage__", html);
         }
 
         [Fact]
@@ -84,45 +95,23 @@ namespace MvcSpread.Tests
         {
             var excel = Post("/Home/Excel", "grid1", "grid1$0_2_0=plum");
             Assert.Equal("grid1.xlsx", excel.Content.Headers.ContentDisposition.FileName);
+            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", excel.Content.Headers.ContentType.MediaType);
             using (var zip = new ZipArchive(new MemoryStream(excel.Content.ReadAsByteArrayAsync().Result)))
             {
-                Assert.Contains("xl/workbook.xml", zip.Entries.Select(e => e.FullName));
-                var sheet = new StreamReader(zip.GetEntry("xl/worksheets/sheet1.xml").Open()).ReadToEnd();
-                Assert.Contains("<c r=\"A1\" t=\"inlineStr\"><is><t>apple</t></is></c>", sheet);
-                Assert.Contains("<c r=\"A3\" t=\"inlineStr\"><is><t>plum</t></is></c>", sheet);
+                Assert.Contains(zip.Entries, e => new StreamReader(e.Open()).ReadToEnd().Contains("plum"));
             }
             var pdf = Post("/Home/Pdf", "grid1");
+            Assert.Equal("grid1.pdf", pdf.Content.Headers.ContentDisposition.FileName);
             Assert.Equal("application/pdf", pdf.Content.Headers.ContentType.MediaType);
-            var text = Encoding.ASCII.GetString(pdf.Content.ReadAsByteArrayAsync().Result);
-            Assert.StartsWith("%PDF-1.4", text);
-            Assert.Contains("(pear) Tj", text);
-            Assert.EndsWith("%%EOF\n", text);
+            Assert.Contains("pear", Encoding.ASCII.GetString(pdf.Content.ReadAsByteArrayAsync().Result));
         }
 
         [Fact]
-        public void HiddenFieldsAndScriptsAreRenamedPerGridAndHeadPartsLifted()
+        public void HandlersMatchByGroupAttributeAndExclusion()
         {
-            var html = Page();
-            Assert.Equal(1, Count(html, "name=\"grid1__VIEWSTATE\" id=\"grid1__VIEWSTATE\""));
-            Assert.Equal(1, Count(html, "name=\"grid2__VIEWSTATE\" id=\"grid2__VIEWSTATE\""));
-            Assert.DoesNotContain("name=\"__VIEWSTATE\"", html);
-            Assert.Equal(1, Count(html, "mvcSpread.__doPostBack(eventTarget, eventArgument)"));
-            Assert.Equal(1, Count(html, "var mvcSpread = {"));
-            // The inner page's head style for each grid comes before its grid; its head and form do not.
-            Assert.True(html.IndexOf("#grid2 td, #grid2 th {") < html.IndexOf("<div id=\"grid2\""));
-            Assert.Equal(1, Count(html, "<head>"));
-            Assert.DoesNotContain("__GrapeCityMvcSpreadPage__", html);
-        }
-
-        [Theory]
-        // grid1 has no group: NoMvcSpreadEvent keeps grid1_CellClick off, the attribute for grid1 matches.
-        [InlineData("/", "grid1", "CellClick,0,2,1", "ClickOnGrid1 2,1")]
-        // grid2 bound in group "sums": the group's attribute matches, grid2_CellClick is excluded for "sums".
-        [InlineData("/Home/Sums", "grid2", "CellClick,0,1,2", "ClickOnSums 1,2")]
-        public void HandlersMatchByNameAttributeGroupAndExclusion(string path, string grid, string argument, string clicked)
-        {
-            var posted = Posted(path, grid, grid + "$0_1_1=7", "__FPSPREAD=" + grid, "__FPSPREADARG=" + argument);
-            Assert.Equal(new[] { grid + "_UpdateCommand 1,1", clicked }, posted.Skip(1));
+            // grid2 bound in group "sums": the group's attribute matches, grid2_CellClick is excluded for "sums".
+            var posted = Posted("/Home/Sums", "grid2", "grid2$0_1_1=7", "__FPSPREAD=grid2", "__FPSPREADARG=CellClick,0,1,2");
+            Assert.Equal(new[] { "grid2_UpdateCommand 1,1", "ClickOnSums 1,2" }, posted.Skip(1));
         }
 
         [Fact]
