@@ -175,13 +175,14 @@ namespace Oracle.DataAccess.Client
                 if (own != null)
                     own.Commit();
             }
+            table = data.Tables[0];
             foreach (NpgsqlParameter p in Inner.Parameters)
             {
                 if (p.Direction == ParameterDirection.Input)
                     continue;
                 string column = p.ParameterName.TrimStart(':', '@');
-                if (data.Tables[0].Columns.Contains(column))
-                    p.Value = data.Tables[0].Rows.Count == 0 ? System.DBNull.Value : data.Tables[0].Rows[0][column];
+                if (table.Columns.Contains(column))
+                    p.Value = table.Rows.Count == 0 ? System.DBNull.Value : table.Rows[0][column];
             }
             return data;
         }
