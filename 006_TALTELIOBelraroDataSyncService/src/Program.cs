@@ -29,6 +29,8 @@ namespace TALTELIO.Belraro.DataSyncService
             while (true)
             {
                 input = Console.ReadLine();
+                // Without a console the input has ended: the tasks go on and the main thread only waits.
+                if (input == null) Thread.Sleep(Timeout.Infinite);
                 try
                 {
                     Tasker.Start(input);
@@ -178,6 +180,11 @@ namespace TALTELIO.Belraro.DataSyncService
                         // updateDataCount.
                         try
                         {
+                            // The cursor advances row by row, before anything that can throw, so
+                            // after the loop it holds the UPDATE_TIME of the page's last row and a
+                            // page whose rows all fail is still passed over.
+                            lastUpdateTime = ParseHelper.Parse<long>(r["UPDATE_TIME"]);
+
                             var doc = new Lucene.Net.Documents.Document();
                             doc.Add(new Lucene.Net.Documents.Field("FILE_CRT_TIME", ParseHelper.Parse<string>(r["FILE_CRT_DATE"]),
                               Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.NOT_ANALYZED));
@@ -218,11 +225,6 @@ namespace TALTELIO.Belraro.DataSyncService
                             string savePath = ParseHelper.Parse<string>(r["SAVE_PATH"]);
                             string fileName = ParseHelper.Parse<string>(r["FILE_NAME"]);
                             int fileExt = ParseHelper.Parse<int>(r["FILE_EXT"]);
-                            // The cursor advances row by row. After the loop it holds the
-                            // UPDATE_TIME of the last row that got this far, and that value is
-                            // what gets logged. A row that throws before this line leaves the
-                            // cursor at the previous row's value.
-                            lastUpdateTime = ParseHelper.Parse<long>(r["UPDATE_TIME"]);
 
                             var fileContent = string.Empty;
                             if (!string.IsNullOrWhiteSpace(savePath))

@@ -104,6 +104,8 @@ namespace TALTELIO.Belraro.DataSyncService
                     {
                         try
                         {
+                            //最后一次更新时间
+                            lastDateTime = ParseHelper.Parse<long>(dr["UPDATE_TIME"]);
 
                             Document doc = new Document();
                             doc.Add(new Field("FILE_CRT_TIME", ParseHelper.Parse<string>(dr["FILE_CRT_DATE"]), Field.Store.YES, Field.Index.NOT_ANALYZED)); //文件的创建时间
@@ -130,8 +132,6 @@ namespace TALTELIO.Belraro.DataSyncService
                             string strSavePath = ParseHelper.Parse<string>(dr["SAVE_PATH"]);
                             string strFileName = ParseHelper.Parse<string>(dr["FILE_NAME"]);
                             int strFileExt = ParseHelper.Parse<int>(dr["FILE_EXT"]);
-                            //最后一次更新时间
-                            lastDateTime = ParseHelper.Parse<long>(dr["UPDATE_TIME"]);
                             string fileContent = string.Empty;
                             if (!string.IsNullOrWhiteSpace(strSavePath))
                             {
@@ -180,6 +180,7 @@ namespace TALTELIO.Belraro.DataSyncService
                             LogHelper.WriteLog(LogType.Error, string.Format("TeamFileLuceneDataUpdater 索引异常 [FILE_ID={0}] :{1} ", dr["FILE_ID"], ex.ToString()));
                         }
                     }
+                    writer.Dispose();
 
                     // count holds only rows indexed without error. A run is logged even when every
                     // row failed.

@@ -30,7 +30,7 @@ namespace TALTELIO.Belraro.InnerElement
                     // logging.
                     if (task == null)
                         continue;
-                    if (_taskDict.ContainsKey(classStr))
+                    if (_taskDict.ContainsKey(drTimer["TimerEnName"].ToString()))
                         continue;
                     var DataThrdHelper = new
                         {
@@ -40,8 +40,8 @@ namespace TALTELIO.Belraro.InnerElement
                     DataThrdHelper.task .SleepMillSeconds = ParseHelper.Parse<int>(drTimer["Interval"]);
                     DataThrdHelper.task.RowCount = ParseHelper.Parse<int>(drTimer["RowCount"]);
                     var thrd = new Thread(new ThreadStart(DataThrdHelper.Task));
-                    // The thread is registered before it starts, so a duplicate TimerEnName makes
-                    // Add throw and that job never runs.
+                    // The thread is registered before it starts; a TimerEnName already registered
+                    // was skipped above, so a duplicate never runs.
                     _taskDict.Add(drTimer["TimerEnName"].ToString(), thrd);
                     // As a background thread, the job does not keep the process alive at exit.
                     thrd.IsBackground = true;

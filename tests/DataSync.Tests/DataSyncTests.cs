@@ -15,7 +15,7 @@ namespace DataSync.Tests
     public class ServiceJobs
     {
         [Fact]
-        public void J1_Start_RunsAvailableTasksAndLogsDuplicateName()
+        public void J1_Start_RunsAvailableTasksAndSkipsDuplicateName()
         {
             using (var s = new Service(timers: t =>
             {
@@ -24,10 +24,10 @@ namespace DataSync.Tests
             }))
             {
                 s.Start();
-                WaitFor(() => s.Output.Contains(FileTask + " End，没有需要扫描的数据！") && s.Log("Error").Contains("[Tasker.Start:]"));
+                WaitFor(() => s.Output.Contains(FileTask + " End，没有需要扫描的数据！"));
                 Assert.StartsWith("正在启动扫描服务...", s.Output);
                 Assert.DoesNotContain(TeamTask, s.Output);
-                Assert.Contains("ArgumentException", s.Log("Error"));
+                Assert.DoesNotContain("[Tasker.Start:]", s.Log("Error"));
             }
         }
 
@@ -67,6 +67,8 @@ namespace DataSync.Tests
                 Assert.Single(s.Docs(index, "FILE_CONT", "alpha"));
                 Assert.Empty(s.Docs(index, "FILE_CONT", "fazz"));
                 Assert.False(Directory.Exists(Path.Combine(s.Dir, "index", index == "xmkfileindex" ? "teamfileindex" : "xmkfileindex")));
+                // The pass has closed its writer: no write lock is left while the task sleeps.
+                Assert.False(File.Exists(Path.Combine(s.Dir, "index", index, "write.lock")));
             }
         }
     }
