@@ -3,7 +3,6 @@
 // can be had, so the work is done in memory inside the process: one store for every client, documents kept
 // per index and type. A document is serialised with Newtonsoft.Json, each property name with its first letter
 // lower-cased (FILE_ABST -> fILE_ABST); its id is its "id" property when it has one, else a new one.
-// Index<T> without an index or type uses the settings' default index and the class name lower-cased.
 // Text is split into lower-case tokens (runs of letters and digits; each CJK character on its own) for
 // match, multi_match and highlight; term and terms match a number or a boolean by value, a text whole or
 // by one of its tokens; range, sort and facets read whole values.
@@ -44,15 +43,15 @@ namespace Nest
 
         public ElasticClient(ConnectionSettings settings, IConnection connection) { _settings = settings; }
 
-        public Response Index<T>(T model) where T : class
+        public Response Index<T>(T model, string index, string type) where T : class
         {
-            Store.Put(_settings.DefaultIndex, Store.TypeName(typeof(T)), model);
+            Store.Put(index, type, model);
             return new Response { OK = true, IsValid = true };
         }
 
-        public Task<Response> IndexAsync<T>(T model) where T : class
+        public Task<Response> IndexAsync<T>(T model, string index, string type) where T : class
         {
-            return Task.Run(() => Index(model));
+            return Task.Run(() => Index(model, index, type));
         }
 
         public Response IndexMany<T>(IEnumerable<T> objects, string index, string type) where T : class

@@ -47,7 +47,7 @@ public class ElasticSearchTests
     }
 
     [Fact]
-    public async Task J12_Index_all_four_ways_store_documents()
+    public async Task J12_Index_all_four_ways_store_documents_in_the_given_index_and_type()
     {
         var a = Access();
         string db = a.Connection.Database;
@@ -57,6 +57,10 @@ public class ElasticSearchTests
         await a.IndexManyAsync(new[] { Doc(4, "d", "", "u1", 1), Doc(1, "a2", "", "u1", 1) }, db, Type);
         Assert.Equal(new[] { 1, 2, 3, 4 }, Ids(a, null));
         Assert.Equal("a2", a.ExecuteQuery<EsDoc>(ElasticSearchQuery.Eq("id", 1), Type, 1, 10, ref total).Single().Name);
+        var other = Access();
+        a.Index(Doc(5, "e", "", "u1", 1), other.Connection.Database, "other");
+        await a.IndexAsync(Doc(6, "f", "", "u1", 1), other.Connection.Database, "other");
+        Assert.Equal(new[] { 5, 6 }, other.ExecuteQuery<EsDoc>(null, "other", 1, 10, ref total).Select(d => d.Id).OrderBy(i => i));
     }
 
     [Fact]
@@ -85,6 +89,7 @@ public class ElasticSearchTests
         var facets = a.ExecuteQueryFacet<EsDoc>(1, 10, ElasticSearchQuery.Gte("size", 2), new List<string> { "user" });
         Assert.Equal(2, facets["user"]["u1"]);
         Assert.Equal(1, facets["user"]["u2"]);
+        Assert.Equal(3, a.ExecuteQueryFacet<EsDoc>(1, 10, null, new List<string> { "user" })["user"]["u1"]);
     }
 
     [Fact]
@@ -94,6 +99,7 @@ public class ElasticSearchTests
         a.Order = new ElasticSearchOrder().AddDescending("id");
         Assert.Equal(new[] { 4, 3, 2, 1 }, a.ExecuteSuggest<EsDoc>(1, 10, ref total).Select(d => d.Id));
         Assert.Equal(4, total);
+        Assert.Equal(new[] { 2, 1 }, a.ExecuteSuggest<EsDoc>(2, 2, ref total).Select(d => d.Id));
     }
 
     [Fact]

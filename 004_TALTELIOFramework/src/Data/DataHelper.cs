@@ -77,7 +77,7 @@ namespace TALTELIO.Framework.Data
                         // caller's user id.
                         if (!string.IsNullOrEmpty(para.ParaDefault))
                         {
-                            val = procInfo.ParaValueDict[para.ParaDefault];
+                            procInfo.ParaValueDict.TryGetValue(para.ParaDefault, out val);
                             if (val == null)
                                 val = para.ParaDefault;
                         }
@@ -153,7 +153,7 @@ namespace TALTELIO.Framework.Data
                         for (int j = 0; j < listName.Length; j ++ )
                         {
                             if(dataSet.Tables.Count>j)
-                                myModel.Add(listName[j], DbManager.DataTableFullInfos<Dictionary<string, object>>(dataSet.Tables[j], fill));
+                                myModel[listName[j]] = DbManager.DataTableFullInfos<Dictionary<string, object>>(dataSet.Tables[j], fill);
                         }
                     });
                 }

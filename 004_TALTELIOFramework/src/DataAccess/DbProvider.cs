@@ -273,8 +273,19 @@ namespace TALTELIO.Framework.DataAccess
             // a new dependency for the next change.
             dependency.OnChange -= DataOnChange;
             System.Web.HttpRuntime.Cache.Remove(CacheKey);
-            // Reloaded at once so that readers never find the cache empty after a change.
-            System.Web.HttpRuntime.Cache[CacheKey] = GetData();
+            // Reloaded at once after a change so that readers seldom find the cache empty. A rejected
+            // subscription would notify again at once, and a failed reload must not end this
+            // background thread: both leave the cache empty, and the next GetCacheData reads again.
+            if (e.Type == SqlNotificationType.Change)
+            {
+                try
+                {
+                    System.Web.HttpRuntime.Cache[CacheKey] = GetData();
+                }
+                catch (Exception)
+                {
+                }
+            }
         }
     }
 

@@ -222,7 +222,7 @@ namespace TALTELIO.Framework.ElasticSearch
                     .Text("eth")
                     .Size(2)
                     .OnField("uSER_ID"));
-                return d;
+                return d.From(from).Take(pageSize);
             });
             recordTotal = result.Total;
             return result.Documents;
@@ -259,7 +259,15 @@ namespace TALTELIO.Framework.ElasticSearch
             var result = cClient.Search<T>(x =>
             {
                 SearchDescriptor<T> serd = x;
-                serd.From(0).Size(10).Query(esQuery.QueryDescriptor);
+                // A missing query falls back to match_all, so every document of the type is counted.
+                if (esQuery == null || esQuery.QueryDescriptor == null)
+                {
+                    serd.From(0).Size(10).Query(t => t.MatchAll());
+                }
+                else
+                {
+                    serd.From(0).Size(10).Query(esQuery.QueryDescriptor);
+                }
                 foreach (string item in facetFieldList)
                 {
                     // Each field gets one terms facet keyed by the field name. The loop below
@@ -597,7 +605,7 @@ namespace TALTELIO.Framework.ElasticSearch
             {
                 cClient = new ElasticClient(settings, new ThriftConnection(settings));
             }
-            return cClient.IndexAsync<T>(model);
+            return cClient.IndexAsync<T>(model, index, type);
         }
 
         /// <summary>
@@ -616,7 +624,7 @@ namespace TALTELIO.Framework.ElasticSearch
             {
                 cClient = new ElasticClient(settings, new ThriftConnection(settings));
             }
-            var response = cClient.Index<T>(model);
+            var response = cClient.Index<T>(model, index, type);
             // The result is whether the server reported the single index operation as OK.
             return response.OK;
         }
