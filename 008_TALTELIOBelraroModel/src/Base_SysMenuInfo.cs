@@ -27,11 +27,11 @@ namespace TALTELIO.Belraro.Model
         /// </summary>
         private decimal? _deletemark = 1;
         /// <summary>
-        /// ToShortTimeString keeps only the time of day, in the current culture's short format, for
-        /// example "14:05" or "2:05 PM", with no date part. This is unlike the organization and
-        /// user records, whose CREATEDATE starts null.
+        /// A new menu starts with today's date in the current culture's short format, as a new
+        /// button does. This is unlike the organization and user records, whose CREATEDATE starts
+        /// null.
         /// </summary>
-        private string _createdate = DateTime.Now.ToShortTimeString();
+        private string _createdate = DateTime.Now.ToShortDateString();
         private string _createuserid;
         private string _createusername;
         private string _modifydate;

@@ -21,8 +21,8 @@ namespace TALTELIO.Belraro.Model
 		/// </summary>
 		decimal _file_id;
 		/// <summary>
-		/// FOLDER_ID, FILE_SIZE and DOWN_AMOUNT have no XmlAttribute, so XmlSerializer writes them
-		/// as child elements instead of attributes.
+		/// FOLDER_ID, FILE_SIZE and DOWN_AMOUNT have no XmlAttribute, and TEAM_ID, a nullable that
+		/// cannot be an attribute, is an XmlElement, so XmlSerializer writes them as child elements.
 		/// </summary>
 		private decimal folder_id;
 		private string _singlereceipt;
@@ -259,7 +259,7 @@ namespace TALTELIO.Belraro.Model
 		/// <summary>
 		/// 团队id
 		/// </summary>
-		[XmlAttribute(AttributeName = "TEAM_ID")]
+		[XmlElement(ElementName = "TEAM_ID")]
 		public decimal? TEAM_ID
 		{
 			set{ _team_id=value;}

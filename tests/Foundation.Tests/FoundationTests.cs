@@ -67,6 +67,15 @@ namespace Foundation.Tests
             Assert.Equal(7, ParseHelper.Parse(7L, typeof(int?)));
         }
 
+        [Fact]
+        public void FileRecord_SerializesToXml()
+        {
+            var writer = new System.IO.StringWriter();
+            new System.Xml.Serialization.XmlSerializer(typeof(TALTELIO.Belraro.Model.TB_TALTELIO_FILEInfo))
+                .Serialize(writer, new TALTELIO.Belraro.Model.TB_TALTELIO_FILEInfo { TEAM_ID = 5 });
+            Assert.Contains("<TEAM_ID>5</TEAM_ID>", writer.ToString());
+        }
+
         public class FileRow
         {
             public long Id { get; set; }
