@@ -1007,7 +1007,8 @@ function __doPostBack(eventTarget, eventArgument) {
                 while (idx >= 0)
                 {
                     // The search for the closing bracket starts past the prefix. If no bracket
-                    // follows, the rest of the body is copied as it is.
+                    // follows, the rest of the body, from the end of the last replacement, is
+                    // copied as it is.
                     int endIdx = body.IndexOf("]", idx + 19);
                     if (endIdx >= 0)
                     {
@@ -1027,7 +1028,7 @@ function __doPostBack(eventTarget, eventArgument) {
                     }
                     else
                     {
-                        sb.Append(body, idx, body.Length - idx);
+                        sb.Append(body, Math.Max(start, 0), body.Length - Math.Max(start, 0));
                         break;
                     }
 

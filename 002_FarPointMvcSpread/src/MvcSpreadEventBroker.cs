@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using FarPoint.Web.Spread;
@@ -23,8 +24,8 @@ namespace FarPoint.Mvc.Spread
         /// The key is the controller type, spread ID and group name. A null value in the cache
         /// means the scan found no handlers, so a later request skips the reflection scan entirely.
         /// </summary>
-        private static readonly Dictionary<Tuple<Type, string, string>, List<KeyValuePair<SpreadBindingEvent, SpreadHandlerMethod>>> controllerSpreadEvents =
-            new Dictionary<Tuple<Type, string, string>, List<KeyValuePair<SpreadBindingEvent, SpreadHandlerMethod>>>();
+        private static readonly ConcurrentDictionary<Tuple<Type, string, string>, List<KeyValuePair<SpreadBindingEvent, SpreadHandlerMethod>>> controllerSpreadEvents =
+            new ConcurrentDictionary<Tuple<Type, string, string>, List<KeyValuePair<SpreadBindingEvent, SpreadHandlerMethod>>>();
 
         private FpSpread fpSpread;
         private bool isMapped;
@@ -109,8 +110,9 @@ namespace FarPoint.Mvc.Spread
 
             Type spreadType = typeof(FpSpread);
             List<KeyValuePair<SpreadBindingEvent, SpreadHandlerMethod>> mappings;
-            // Double-checked lookup: the first read is unlocked and the second read, taken under
-            // the lock, keeps two requests from scanning and adding the same key.
+            // Double-checked lookup: the first read is unlocked (the dictionary is safe to read while
+            // another request writes) and the second read, taken under the lock, keeps two requests
+            // from scanning and adding the same key.
             if (!controllerSpreadEvents.TryGetValue(key, out mappings))
             {
                 lock (syncLock)
@@ -203,7 +205,7 @@ namespace FarPoint.Mvc.Spread
 
                         // An empty result is cached as null, so it is distinguishable from "not
                         // yet scanned".
-                        controllerSpreadEvents.Add(key, mappings.Count == 0 ? null : mappings);
+                        controllerSpreadEvents.TryAdd(key, mappings.Count == 0 ? null : mappings);
                     }
                 }
             }
@@ -220,7 +222,7 @@ namespace FarPoint.Mvc.Spread
                         {
                             predicate = x =>
                             {
-                                return x.Key == eventInfo && x.Value.Method == mapping.Value.Handler;
+                                return x.Key == eventInfo && ((DynamicHandler)x.Value.Target).Handler == mapping.Value.Handler;
                             };
                         }
                         // Skips a handler that is already attached for this event.
@@ -301,6 +303,11 @@ namespace FarPoint.Mvc.Spread
     internal abstract class DynamicHandler
     {
         public abstract Delegate Delegate { get; }
+
+        /// <summary>
+        /// The controller method the delegate calls.
+        /// </summary>
+        public abstract MethodInfo Handler { get; }
     }
 
     internal class DynamicHandler<HandlerType, EventArgsType> : DynamicHandler
@@ -322,6 +329,11 @@ namespace FarPoint.Mvc.Spread
         public override Delegate Delegate
         {
             get { return this.@delegate; }
+        }
+
+        public override MethodInfo Handler
+        {
+            get { return this.handler; }
         }
 
         private void OnEvent(object sender, EventArgsType e)

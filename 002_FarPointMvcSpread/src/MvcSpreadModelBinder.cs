@@ -75,23 +75,28 @@ namespace FarPoint.Mvc.Spread
                         // The form collection is read-only, so it is unlocked via reflection to
                         // copy this spread's state into the standard field names the page reads.
                         form.GetType().GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, false, null);
-                        context.Request.Form["__VIEWSTATE"] = viewState;
-                        context.Request.Form["__EVENTVALIDATION"] = context.Request.Form[internalSpreadId + "__EVENTVALIDATION"];
+                        try
+                        {
+                            context.Request.Form["__VIEWSTATE"] = viewState;
+                            context.Request.Form["__EVENTVALIDATION"] = context.Request.Form[internalSpreadId + "__EVENTVALIDATION"];
 
-                        // Output goes to a StringWriter so the hidden page's rendering never
-                        // reaches the real response.
-                        HttpContext processRequestContext = new HttpContext(context.Request, response);
-                        processRequestContext.Items["AspSession"] = context.Session;
+                            // Output goes to a StringWriter so the hidden page's rendering never
+                            // reaches the real response.
+                            HttpContext processRequestContext = new HttpContext(context.Request, response);
+                            processRequestContext.Items["AspSession"] = context.Session;
 
-                        realPage.ProcessRequest(processRequestContext);
-                        fpSpread.IsCallingFromModelBinder = false;
-                        fpSpread.ResetRequiresPostBack();
-
-                        // The borrowed fields are removed and the collection is locked again, so
-                        // other binders see the original form.
-                        context.Request.Form.Remove("__VIEWSTATE");
-                        context.Request.Form.Remove("__EVENTVALIDATION");
-                        form.GetType().GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true, null);
+                            realPage.ProcessRequest(processRequestContext);
+                            fpSpread.IsCallingFromModelBinder = false;
+                            fpSpread.ResetRequiresPostBack();
+                        }
+                        finally
+                        {
+                            // The borrowed fields are removed and the collection is locked again,
+                            // even when the page throws, so other binders see the original form.
+                            context.Request.Form.Remove("__VIEWSTATE");
+                            context.Request.Form.Remove("__EVENTVALIDATION");
+                            form.GetType().GetProperty("IsReadOnly", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, true, null);
+                        }
                     }
                     fpSpread.ApplyChangesToView();
                     return fpSpread;

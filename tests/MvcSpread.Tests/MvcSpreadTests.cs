@@ -87,7 +87,8 @@ namespace MvcSpread.Tests
         public void J19_HandlersRunOnEventsAndExcludedOneDoesNot()
         {
             var posted = Posted("/", "grid1", "grid1$0_0_1=4", "__FPSPREAD=grid1", "__FPSPREADARG=CellClick,0,1,0");
-            Assert.Equal(new[] { "grid1_UpdateCommand 0,1", "ClickOnGrid1 1,0" }, posted.Skip(1));
+            // The bound grid's render event runs once, though the view maps its handlers again.
+            Assert.Equal(new[] { "grid1_UpdateCommand 0,1", "ClickOnGrid1 1,0", "grid1_PreRender" }, posted.Skip(1));
         }
 
         [Fact]
@@ -118,7 +119,7 @@ namespace MvcSpread.Tests
         public void UnchangedPostRaisesNoEventAndOtherGridsEventIsIgnored()
         {
             var posted = Posted("/", "grid1", "__FPSPREAD=grid2", "__FPSPREADARG=CellClick,0,0,0");
-            Assert.Equal(new[] { "apple|3||pear|5||||" }, posted);
+            Assert.Equal(new[] { "apple|3||pear|5||||", "grid1_PreRender" }, posted);
         }
     }
 }

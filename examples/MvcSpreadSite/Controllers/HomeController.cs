@@ -63,6 +63,12 @@ namespace MvcSpreadSite.Controllers
             log.Add("grid1_UpdateCommand " + e.Row + "," + e.Column);
         }
 
+        // Matched by name: runs each time the bound grid renders.
+        private void grid1_PreRender(object sender, System.EventArgs e)
+        {
+            log.Add("grid1_PreRender");
+        }
+
         // Matched by name, but NoMvcSpreadEvent keeps it off.
         [NoMvcSpreadEvent]
         private void grid1_CellClick(object sender, SpreadCellEventArgs e)
