@@ -39,7 +39,7 @@ create table tb_taltelio_file (
 );
 
 -- ---------------------------------------------------------------------------------------------------
--- DataSyncService (issue 4): what the two file indexers read through sp_getnewxmkdata.
+-- DataSyncService: what the two file indexers read through sp_getnewxmkdata.
 -- update_time is the row's last change as a yyyyMMddHHmmssffff number; the names sit beside their ids.
 alter table tb_taltelio_file
     add column update_time   bigint,
@@ -73,7 +73,7 @@ language sql as $$
 $$;
 
 -- ---------------------------------------------------------------------------------------------------
--- Back end web service (issue 3): the wsId -> stored procedures map that ProcData reads through
+-- Back end web service: the wsId -> stored procedures map that ProcData reads through
 -- sp_getwsprocinfos (rows of one wsId in sn order; proc_type 0 Model, 1 PageList, 2 List, 3 NonQuery).
 create table tb_ws_proc (
     ws_id     varchar(100),
@@ -92,7 +92,7 @@ language sql as $$
 $$;
 
 -- ---------------------------------------------------------------------------------------------------
--- BatchImport target tree (issue 5): TB_Tree_ObjectInfo's table and BATTARGETTREE, the valid objects as
+-- BatchImport target tree: TB_Tree_ObjectInfo's table and BATTARGETTREE, the valid objects as
 -- obj_ID, obj_Name, p_obj_ID (a root has p_obj_ID 0).
 create table tb_tree_object (
     objectid       int primary key,

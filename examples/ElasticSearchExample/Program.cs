@@ -7,7 +7,7 @@ using TALTELIO.Framework.ElasticSearch;
 namespace ElasticSearchExample
 {
     /// <summary>
-    /// 示例：mono ElasticSearchExample.exe 建索引（J12），查询（J13），分组统计（J14），悬浮提示（J15），按查询删除（J16）
+    /// 示例：mono ElasticSearchExample.exe 建索引，查询，分组统计，悬浮提示，按查询删除
     /// </summary>
     class Program
     {
@@ -19,14 +19,14 @@ namespace ElasticSearchExample
             string db = access.Connection.Database;
             long total = 0;
 
-            // J12
+            // 建索引
             Console.WriteLine("Index: {0}", access.Index(File(1, "需求说明.docx", "开发人员的需求说明", "u1", 2), db, Type));
             access.IndexAsync(File(2, "季度报告.pdf", "第一季度销售报告", "u1", 4), db, Type).Wait();
             access.IndexMany(new[] { File(3, "接口文档.docx", "开发人员接口文档", "u2", 2), File(4, "预算.xlsx", "年度预算", "u1", 3) }, db, Type);
             access.IndexManyAsync(new[] { File(5, "周报.txt", "开发周报 red shoe", "u2", 1), File(6, "图片.png", "red hat", "u3", 9) }, db, Type).Wait();
             Show("IndexMany/IndexManyAsync, all documents", access.ExecuteQuery<TALTELIOFileInfo>(null, Type, 1, 10, ref total), total);
 
-            // J13
+            // 查询
             Show("ExecuteQuery Lk(fILE_ABST, 开发人员)", access.ExecuteQuery<TALTELIOFileInfo>(ElasticSearchQuery.Lk("fILE_ABST", "开发人员", "mmseg"), Type, 1, 10, ref total), total);
             access.HighLightList.Add(new ElasticSearchHighlight { FieldName = "fILE_ABST", PreTags = "<b>", PostTags = "</b>", MaxSize = 100 });
             var response = access.ExecuteQueryResponse<TALTELIOFileInfo>(ElasticSearchQuery.MultiMatch(new[] { "fILE_NAME", "fILE_ABST" }, "red shoe"), Type, 1, 10, ref total);
@@ -39,16 +39,16 @@ namespace ElasticSearchExample
             Show("ExecuteFilter Eq(uSER_ID, u1), fILE_ID desc, fields fILE_ID fILE_NAME, page 1 of 2", access.ExecuteFilter<TALTELIOFileInfo>(ElasticSearchFilter.Eq("uSER_ID", "u1"), Type, 1, 2, ref total), total);
             Show("ExecuteFilterResponse same filter, page 2 of 2", access.ExecuteFilterResponse<TALTELIOFileInfo>(ElasticSearchFilter.Eq("uSER_ID", "u1"), Type, 2, 2, ref total).Documents, total);
 
-            // J14
+            // 分组统计
             var facets = access.ExecuteQueryFacet<TALTELIOFileInfo>(1, 10, ElasticSearchQuery.Gte("fILE_ID", 2), new List<string> { "uSER_ID", "fILE_EXT" });
             foreach (var facet in facets)
                 Console.WriteLine("ExecuteQueryFacet fILE_ID >= 2, {0}: {1}", facet.Key, string.Join(", ", facet.Value.Select(t => t.Key + "=" + t.Value)));
 
-            // J15
+            // 悬浮提示
             access.Order = new ElasticSearchOrder().AddAscending("fILE_NAME");
             Show("ExecuteSuggest (fILE_NAME asc, same fields)", access.ExecuteSuggest<TALTELIOFileInfo>(1, 10, ref total), total);
 
-            // J16
+            // 按查询删除
             access.Order = null;
             access.Fields = null;
             Console.WriteLine("Delete(null): {0}", access.Delete(null, Type));

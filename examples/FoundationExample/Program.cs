@@ -6,7 +6,7 @@ using TALTELIO.Utils;
 namespace FoundationExample
 {
     /// <summary>
-    /// 示例：mono FoundationExample.exe [fileID] 列出文件ID大于fileID的文件（J10），再读两次依赖缓存（J11）
+    /// 示例：mono FoundationExample.exe [fileID] 列出文件ID大于fileID的文件，再读两次依赖缓存
     /// </summary>
     class Program
     {

@@ -49,7 +49,7 @@ namespace BatchImport.Tests
         }
 
         [Fact]
-        public void J9_ShowsTheTreeFromTheBackEnd_AndSelectingANodeRaisesTargetEvent()
+        public void ShowsTheTreeFromTheBackEnd_AndSelectingANodeRaisesTargetEvent()
         {
             using (var frm = new TargetFrm())
             {

@@ -15,7 +15,7 @@ namespace DataSync.Tests
     public class ServiceJobs
     {
         [Fact]
-        public void J1_Start_RunsAvailableTasksAndSkipsDuplicateName()
+        public void Start_RunsAvailableTasksAndSkipsDuplicateName()
         {
             using (var s = new Service(timers: t =>
             {
@@ -32,7 +32,7 @@ namespace DataSync.Tests
         }
 
         [Fact]
-        public void J2_TypedNames_AnswerRunningSleepingOrUnknown()
+        public void TypedNames_AnswerRunningSleepingOrUnknown()
         {
             using (var s = new Service())
             {
@@ -52,7 +52,7 @@ namespace DataSync.Tests
         [Theory]
         [InlineData(FileTask, "xmkfileindex")]
         [InlineData(TeamTask, "teamfileindex")]
-        public void J3_J4_Indexer_IndexesRowsChangedAfterCursorIntoItsIndex(string task, string index)
+        public void Indexer_IndexesRowsChangedAfterCursorIntoItsIndex(string task, string index)
         {
             using (var s = new Service(timers: Only(task)))
             {

@@ -47,7 +47,7 @@ public class ElasticSearchTests
     }
 
     [Fact]
-    public async Task J12_Index_all_four_ways_store_documents_in_the_given_index_and_type()
+    public async Task Index_all_four_ways_store_documents_in_the_given_index_and_type()
     {
         var a = Access();
         string db = a.Connection.Database;
@@ -64,7 +64,7 @@ public class ElasticSearchTests
     }
 
     [Fact]
-    public void J13_Query_and_filter_page_sort_fields_and_highlight()
+    public void Query_and_filter_page_sort_fields_and_highlight()
     {
         var a = Seeded();
         a.HighLightList.Add(new ElasticSearchHighlight { FieldName = "body", PreTags = "[", PostTags = "]", MaxSize = 50 });
@@ -83,7 +83,7 @@ public class ElasticSearchTests
     }
 
     [Fact]
-    public void J14_Facet_counts_terms_of_matching_documents()
+    public void Facet_counts_terms_of_matching_documents()
     {
         var a = Seeded();
         var facets = a.ExecuteQueryFacet<EsDoc>(1, 10, ElasticSearchQuery.Gte("size", 2), new List<string> { "user" });
@@ -93,7 +93,7 @@ public class ElasticSearchTests
     }
 
     [Fact]
-    public void J15_Suggest_returns_the_index_in_order()
+    public void Suggest_returns_the_index_in_order()
     {
         var a = Seeded();
         a.Order = new ElasticSearchOrder().AddDescending("id");
@@ -103,7 +103,7 @@ public class ElasticSearchTests
     }
 
     [Fact]
-    public void J16_Delete_by_query_removes_matches_only_and_refuses_null()
+    public void Delete_by_query_removes_matches_only_and_refuses_null()
     {
         var a = Seeded();
         Assert.False(a.Delete(null, Type));

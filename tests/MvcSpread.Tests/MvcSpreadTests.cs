@@ -53,7 +53,7 @@ namespace MvcSpread.Tests
         }
 
         [Fact]
-        public void J17_ViewRendersGridsWithNoticeAndStylesheetOnce()
+        public void ViewRendersGridsWithNoticeAndStylesheetOnce()
         {
             var html = Page();
             Assert.Contains("<div id=\"grid1\" FpSpread=\"Spread\"", html);
@@ -77,14 +77,14 @@ namespace MvcSpread.Tests
         }
 
         [Fact]
-        public void J18_PostBindsSpreadWithPostedCells()
+        public void PostBindsSpreadWithPostedCells()
         {
             var posted = Posted("/", "grid1", "grid1$0_0_1=4", "grid1$0_2_2=kiwi");
             Assert.Equal("apple|4||pear|5||||kiwi", posted[0]);
         }
 
         [Fact]
-        public void J19_HandlersRunOnEventsAndExcludedOneDoesNot()
+        public void HandlersRunOnEventsAndExcludedOneDoesNot()
         {
             var posted = Posted("/", "grid1", "grid1$0_0_1=4", "__FPSPREAD=grid1", "__FPSPREADARG=CellClick,0,1,0");
             // The bound grid's render event runs once, though the view maps its handlers again.
@@ -92,7 +92,7 @@ namespace MvcSpread.Tests
         }
 
         [Fact]
-        public void J20_ExcelAndPdfDownload()
+        public void ExcelAndPdfDownload()
         {
             var excel = Post("/Home/Excel", "grid1", "grid1$0_2_0=plum");
             Assert.Equal("grid1.xlsx", excel.Content.Headers.ContentDisposition.FileName);

@@ -129,7 +129,7 @@ namespace WebService.Tests
         }
 
         [Fact]
-        public void J5_MappedProcedures_ReturnModelPageListCountAndTransactionFlag()
+        public void MappedProcedures_ReturnModelPageListCountAndTransactionFlag()
         {
             JObject model = (JObject)Call("TEST_WS_MODEL", new { })["list"];
             Assert.Equal(3, (int)model["total"]);
@@ -148,7 +148,7 @@ namespace WebService.Tests
         }
 
         [Fact]
-        public void J6_ReflectedMethod_ListsLaterFiles_AndAThrowGivesCode1()
+        public void ReflectedMethod_ListsLaterFiles_AndAThrowGivesCode1()
         {
             JObject files = Call("SPACEFILELIST", 5001);
             Assert.Equal("QueryByGreaterThanID", (string)files["ms"]["methodName"]);
@@ -159,7 +159,7 @@ namespace WebService.Tests
         }
 
         [Fact]
-        public void J7_UnknownWsId_GivesCode1()
+        public void UnknownWsId_GivesCode1()
         {
             JObject ms = (JObject)Call("TEST_WS_NONE", new { })["ms"];
             Assert.Equal("1", (string)ms["code"]);
@@ -167,7 +167,7 @@ namespace WebService.Tests
         }
 
         [Fact]
-        public void J8_AuthModule_RedirectsGuardedPathsWithoutSession()
+        public void AuthModule_RedirectsGuardedPathsWithoutSession()
         {
             Assert.Equal("/login.htm", Location("/admin/a.htm"));
             Assert.Equal("/login.htm", Location("/x/ADMIN/a.htm"));
