@@ -299,15 +299,15 @@ namespace FarPoint.Mvc.Spread
         /// </summary>
         private void RemoveDoPostBackScript(ref string html)
         {
-            string resurt = html;
+            string result = html;
 
-            int index = resurt.IndexOf("function __doPostBack(", StringComparison.OrdinalIgnoreCase);
+            int index = result.IndexOf("function __doPostBack(", StringComparison.OrdinalIgnoreCase);
             if (index != -1)
             {
-                int startIdx = resurt.LastIndexOf("<script ", index, StringComparison.OrdinalIgnoreCase);
-                int endIdx = resurt.IndexOf("</script>", index, StringComparison.OrdinalIgnoreCase);
+                int startIdx = result.LastIndexOf("<script ", index, StringComparison.OrdinalIgnoreCase);
+                int endIdx = result.IndexOf("</script>", index, StringComparison.OrdinalIgnoreCase);
 
-                html = resurt.Substring(0, startIdx) + resurt.Substring(endIdx + "</script>".Length);
+                html = result.Substring(0, startIdx) + result.Substring(endIdx + "</script>".Length);
             }
         }
 
@@ -812,10 +812,10 @@ function __doPostBack(eventTarget, eventArgument) {
                 RegisterLicenseCssStyles(licenseCssString); 
             }
 
-            StringBuilder licenseDialogString = new StringBuilder();
-            licenseDialogString.Append(result.Substring(firstStartIndex, firstStopIndex - firstStartIndex));
-            licenseDialogString.Append(licenseHtmlString);
-            licenseDialogString.Append(licenseScriptString);
+            StringBuilder output = new StringBuilder();
+            output.Append(result.Substring(firstStartIndex, firstStopIndex - firstStartIndex));
+            output.Append(licenseHtmlString);
+            output.Append(licenseScriptString);
 
             // Removes both markers and the grid markup between them, so the head and form searches
             // below only see the page's own output.
@@ -914,19 +914,19 @@ function __doPostBack(eventTarget, eventArgument) {
                     // Each Insert(0) puts its block in front of what was added earlier. Because of
                     // this, script blocks end up before script includes, and both come before the
                     // hidden fields.
-                    licenseDialogString.Insert(0, sb.ToString());
+                    output.Insert(0, sb.ToString());
                 }
             } 
 
             if (ScriptIncludes.Count > 0)
             {
                 sb.Clear();
-                Dictionary<string, string> hashtable = data.RegisteredScriptIncludes;
+                Dictionary<string, string> registeredScriptIncludes = data.RegisteredScriptIncludes;
                 foreach (KeyValuePair<string, string> scriptInclude in ScriptIncludes)
                 {
-                    if (!hashtable.ContainsKey(scriptInclude.Key))
+                    if (!registeredScriptIncludes.ContainsKey(scriptInclude.Key))
                     {
-                        hashtable.Add(scriptInclude.Key, scriptInclude.Value);
+                        registeredScriptIncludes.Add(scriptInclude.Key, scriptInclude.Value);
                         sb.Append("<script type=\"text/javascript\" src=\"");
                         sb.Append(scriptInclude.Value);
                         sb.AppendLine("\"></script>");
@@ -934,7 +934,7 @@ function __doPostBack(eventTarget, eventArgument) {
                 }
                 if (sb.Length > 0)
                 {
-                    licenseDialogString.Insert(0, sb.ToString());
+                    output.Insert(0, sb.ToString());
                 }
             }
 
@@ -943,12 +943,12 @@ function __doPostBack(eventTarget, eventArgument) {
                 sb.Clear();
                 // Script blocks share one dictionary with script includes, so a block whose key
                 // matches an include is not emitted.
-                Dictionary<string, string> hashtable = data.RegisteredScriptIncludes;
+                Dictionary<string, string> registeredScriptIncludes = data.RegisteredScriptIncludes;
                 foreach (KeyValuePair<string, string> scriptBlockInclude in ScriptBlockIncludes)
                 {
-                    if (!hashtable.ContainsKey(scriptBlockInclude.Key))
+                    if (!registeredScriptIncludes.ContainsKey(scriptBlockInclude.Key))
                     {
-                        hashtable.Add(scriptBlockInclude.Key, scriptBlockInclude.Value);
+                        registeredScriptIncludes.Add(scriptBlockInclude.Key, scriptBlockInclude.Value);
                         sb.Append("<script type=\"text/javascript\" >");
                         sb.Append(scriptBlockInclude.Value);
                         sb.AppendLine("</script>");
@@ -956,20 +956,20 @@ function __doPostBack(eventTarget, eventArgument) {
                 }
                 if (sb.Length > 0)
                 {
-                    licenseDialogString.Insert(0, sb.ToString());
+                    output.Insert(0, sb.ToString());
                 }
             }
 
-            licenseDialogString.AppendLine(viewState);
-            licenseDialogString.AppendLine(eventValidation);
+            output.AppendLine(viewState);
+            output.AppendLine(eventValidation);
 
             // append startup scripts
-            List<ScriptBlockItem> items2 = data.StartupScripts;
-            if (items2.Count > 0)
+            List<ScriptBlockItem> startupScripts = data.StartupScripts;
+            if (startupScripts.Count > 0)
             {
                 sb.Clear();
 
-                foreach (ScriptBlockItem item in items2)
+                foreach (ScriptBlockItem item in startupScripts)
                 {
                     if (!item.Registered)
                     {
@@ -988,14 +988,14 @@ function __doPostBack(eventTarget, eventArgument) {
 
                 if (sb.Length > 0)
                 {
-                    licenseDialogString.AppendLine(sb.ToString());
+                    output.AppendLine(sb.ToString());
                 }
             }
 
-            licenseDialogString.Insert(0, links);
-            licenseDialogString.Insert(0, styles);
-            licenseDialogString.Insert(0, scripts);
-            licenseDialogString.AppendLine();
+            output.Insert(0, links);
+            output.Insert(0, styles);
+            output.Insert(0, scripts);
+            output.AppendLine();
 
             // change the 'theForm' references to document.getElementById
             idx = body.IndexOf("theForm.elements[", StringComparison.Ordinal);
@@ -1040,14 +1040,14 @@ function __doPostBack(eventTarget, eventArgument) {
                     sb.Append(body, start, body.Length - start);
                 }
 
-                licenseDialogString.Append(sb.ToString());
+                output.Append(sb.ToString());
             }
             else
             {
-                licenseDialogString.Append(body);
+                output.Append(body);
             }
 
-            return new MvcHtmlString(licenseDialogString.ToString());
+            return new MvcHtmlString(output.ToString());
         }
 
         internal void ApplyChangesToView()
@@ -1073,10 +1073,10 @@ function __doPostBack(eventTarget, eventArgument) {
                 return null;
             }
 
-            int idx2 = s.IndexOf("/>", idx + 20);
+            int endIdx = s.IndexOf("/>", idx + 20);
 
-            string source = s.Substring(idx, idx2 + 2 - idx);
-            s = s.Substring(0, idx) + s.Substring(idx2 + 2);
+            string source = s.Substring(idx, endIdx + 2 - idx);
+            s = s.Substring(0, idx) + s.Substring(endIdx + 2);
 
             // Every "__NAME" in the input is prefixed with the grid ID so several grids on one
             // page do not clash. For example, ID "grid1" turns __VIEWSTATE into grid1__VIEWSTATE
@@ -1086,22 +1086,22 @@ function __doPostBack(eventTarget, eventArgument) {
                 // Replace the id for VIEWSTATE and EVENTVALIDATION.
                 StringBuilder sb = new StringBuilder(source.Length + (ID.Length * 2));
                 idx = 0;
-                int idx3;
-                string buffer = "__" + name;
+                int nameIdx;
+                string fieldName = "__" + name;
 
                 while (true)
                 {
-                    idx3 = source.IndexOf(buffer, idx);
-                    if (idx3 < 0)
+                    nameIdx = source.IndexOf(fieldName, idx);
+                    if (nameIdx < 0)
                     {
                         break;
                     }
 
-                    sb.Append(source, idx, idx3 - idx);
+                    sb.Append(source, idx, nameIdx - idx);
                     sb.Append(ID);
-                    sb.Append(buffer);
+                    sb.Append(fieldName);
 
-                    idx = idx3 + buffer.Length;
+                    idx = nameIdx + fieldName.Length;
                 }
 
                 sb.Append(source, idx, source.Length - idx);
@@ -1146,9 +1146,9 @@ function __doPostBack(eventTarget, eventArgument) {
         /// Searches a saved view-state Pair tree depth-first, First before Second, for the string
         /// stored under key. found stays false when the key is missing or savedState is not a Pair.
         /// </summary>
-        private string FindFpSpreadViewState(object o, string key, out bool found)
+        private string FindFpSpreadViewState(object savedState, string key, out bool found)
         {
-            Pair pair = o as Pair;
+            Pair pair = savedState as Pair;
             found = false;
 
             if (pair != null)

@@ -128,7 +128,7 @@ namespace FarPoint.Mvc.Spread
                         mappings = new List<KeyValuePair<SpreadBindingEvent, SpreadHandlerMethod>>();
                         MethodInfo[] methods = controllerType.GetMethods(BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                         List<Tuple<MethodInfo, string>> handlerList = new List<Tuple<MethodInfo, string>>();
-                        List<Tuple<MethodInfo, string>> handlerList2 = new List<Tuple<MethodInfo, string>>();
+                        List<Tuple<MethodInfo, string>> groupHandlerList = new List<Tuple<MethodInfo, string>>();
                         foreach (MethodInfo mi in methods)
                         {
                             if (!IsValidEventHandler(this.fpSpread, mi)) continue;
@@ -156,7 +156,7 @@ namespace FarPoint.Mvc.Spread
                                     {
                                         if (attr.Group == this.fpSpread.GroupName)
                                         {
-                                            handlerList2.Add(new Tuple<MethodInfo, string>(mi, attr.EventName));
+                                            groupHandlerList.Add(new Tuple<MethodInfo, string>(mi, attr.EventName));
                                         }
                                     }
                                 }
@@ -170,11 +170,11 @@ namespace FarPoint.Mvc.Spread
                         // handlers, the group list is used on its own.
                         if (handlerList.Count == 0)
                         {
-                            handlerList = handlerList2;
+                            handlerList = groupHandlerList;
                         }
                         else
                         {
-                            handlerList.AddRange(handlerList2);
+                            handlerList.AddRange(groupHandlerList);
                         }
 
                         foreach (var tuple in handlerList)
@@ -265,8 +265,8 @@ namespace FarPoint.Mvc.Spread
         {
             if (mi != null)
             {
-                object[] attrs2 = mi.GetCustomAttributes(typeof(NoMvcSpreadEventAttribute), false);
-                if (attrs2 == null || attrs2.Length == 0)
+                object[] noEventAttrs = mi.GetCustomAttributes(typeof(NoMvcSpreadEventAttribute), false);
+                if (noEventAttrs == null || noEventAttrs.Length == 0)
                 {
                     ParameterInfo[] parameters = mi.GetParameters();
                     if (parameters != null

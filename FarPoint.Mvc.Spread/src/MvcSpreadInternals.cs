@@ -164,13 +164,13 @@ namespace FarPoint.Mvc.Spread
         public static SpreadViewData SpreadViewData(this ViewDataDictionary viewData)
         {
             // A value of another type under this key makes the cast throw.
-            SpreadViewData viewData2 = (SpreadViewData)viewData[SPREAD_VIEWDATA_KEY];
-            if (viewData2 == null)
+            SpreadViewData spreadViewData = (SpreadViewData)viewData[SPREAD_VIEWDATA_KEY];
+            if (spreadViewData == null)
             {
-                viewData2 = new SpreadViewData();
-                viewData[SPREAD_VIEWDATA_KEY] = viewData2;
+                spreadViewData = new SpreadViewData();
+                viewData[SPREAD_VIEWDATA_KEY] = spreadViewData;
             }
-            return viewData2;
+            return spreadViewData;
         }
     }
 

@@ -54,7 +54,7 @@ namespace FarPoint.Mvc.Spread
 
         private void FpSpread_LoadControllerCompleted(object sender, EventArgs e)
         {
-            FpSpread fpSpread = (FpSpread)sender; ;
+            FpSpread fpSpread = (FpSpread)sender;
             if (fpSpread.EventBroker != null)
             {
                 fpSpread.EventBroker.DoMappingEventHandlers(fpSpread.Controller);
