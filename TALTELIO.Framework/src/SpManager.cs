@@ -45,7 +45,7 @@ namespace TALTELIO.Framework
             // Runs a configured stored procedure first; only if none is found or it fails does it
             // fall back to the reflected SpMethod.
             LogHelper.WriteLog(LogType.BizLog, cond.ws.logId+" SpManager反射处理开始："+cond.ws.wsId);
-            DateTime _t=DateTime.Now;
+            DateTime startTime=DateTime.Now;
             CommonDataInfo data = new CommonDataInfo();
             data.ms = new MsInfo();
             OrderInfo order = new OrderInfo();
@@ -81,7 +81,7 @@ namespace TALTELIO.Framework
                         data.ms.pageSize = page.PageSize;
                         data.ms.logId = cond.ws.logId;
                         data.ms.methodName = "auto";
-                        data.ms.differTime = DateHelper.GetTimeSpanString(_t);
+                        data.ms.differTime = DateHelper.GetTimeSpanString(startTime);
                         LogHelper.WriteLog(LogType.BizLog, cond.ws.logId + " SpManager反射处理结束：" + cond.ws.wsId);
                         return data;
                     }
@@ -103,7 +103,7 @@ namespace TALTELIO.Framework
                 data.ms.code = "1";
                 data.ms.logId = cond.ws.logId;
                 data.ms.msg = " 找不到方法：" + cond.ws.wsId;
-                data.ms.differTime = DateHelper.GetTimeSpanString(_t);
+                data.ms.differTime = DateHelper.GetTimeSpanString(startTime);
                 return data;
             }
 
@@ -111,30 +111,30 @@ namespace TALTELIO.Framework
             // PageInfo and OrderInfo types, then System.* types parsed from cond, and anything
             // else is rebuilt through a JSON round trip.
             object[] parameters = null;
-            ParameterInfo[] _parameters = method.Method.GetParameters();
-            if (_parameters != null && _parameters.Length > 0)
+            ParameterInfo[] parameterInfos = method.Method.GetParameters();
+            if (parameterInfos != null && parameterInfos.Length > 0)
             {
-                parameters = new object[_parameters.Length];
-                for (int j = 0; j < _parameters.Length; j++)
+                parameters = new object[parameterInfos.Length];
+                for (int j = 0; j < parameterInfos.Length; j++)
                 {
                    
-                    if (_parameters[j].Name == "userId")
+                    if (parameterInfos[j].Name == "userId")
                     {
                         parameters[j] = cond.ws.userId;
                     }
-                    else if(_parameters[j].ParameterType==typeof(PageInfo))
+                    else if(parameterInfos[j].ParameterType==typeof(PageInfo))
                     {
                         parameters[j] = page;
                     }
-                    else if (_parameters[j].ParameterType == typeof(OrderInfo))
+                    else if (parameterInfos[j].ParameterType == typeof(OrderInfo))
                     {
                         parameters[j] = order;
                     }
-                    else if (_parameters[j].ParameterType.FullName.StartsWith("System."))
-                        parameters[j] = TALTELIO.Utils.ParseHelper.Parse(cond.cond, _parameters[j].ParameterType);
+                    else if (parameterInfos[j].ParameterType.FullName.StartsWith("System."))
+                        parameters[j] = TALTELIO.Utils.ParseHelper.Parse(cond.cond, parameterInfos[j].ParameterType);
                     else
                     {
-                        parameters[j] = TALTELIO.Utils.JsonHelper.FromJson(TALTELIO.Utils.JsonHelper.ToJson(cond.cond), _parameters[j].ParameterType);
+                        parameters[j] = TALTELIO.Utils.JsonHelper.FromJson(TALTELIO.Utils.JsonHelper.ToJson(cond.cond), parameterInfos[j].ParameterType);
                     }
                 }
             }
@@ -170,7 +170,7 @@ namespace TALTELIO.Framework
                 }
                 data.ms.logId = cond.ws.logId;
                 data.ms.methodName = method.Method.Name;
-                data.ms.differTime = DateHelper.GetTimeSpanString(_t);
+                data.ms.differTime = DateHelper.GetTimeSpanString(startTime);
             }
             catch (Exception ex)
             {
@@ -180,7 +180,7 @@ namespace TALTELIO.Framework
                 data.ms.logId = cond.ws.logId;
                 data.ms.methodName = method.Method.Name;
                 data.ms.msg = "异常";
-                data.ms.differTime = DateHelper.GetTimeSpanString(_t);
+                data.ms.differTime = DateHelper.GetTimeSpanString(startTime);
                 LogHelper.WriteLog(LogType.ErrorLog, cond.ws.logId + " 调用方法错误：" + cond.ws.wsId + "--" + ex.ToString());
             }
             LogHelper.WriteLog(LogType.BizLog, cond.ws.logId + " SpManager反射处理结束：" + cond.ws.wsId);

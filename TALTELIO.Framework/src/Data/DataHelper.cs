@@ -161,18 +161,15 @@ namespace TALTELIO.Framework.Data
             }
             else if (procInfo.ProcType == ProcType.PageList)
             {
-                List<Dictionary<string,object>> list = DbManager.GetPageInfos<Dictionary<string, object>>(cmdhlper, page, fill);
-                return list;
+                return DbManager.GetPageInfos<Dictionary<string, object>>(cmdhlper, page, fill);
             }
             else if (procInfo.ProcType == ProcType.List)
             {
-                List<Dictionary<string, object>> list = DbManager.GetInfoList<Dictionary<string, object>>(cmdhlper, fill);
-                return list;
+                return DbManager.GetInfoList<Dictionary<string, object>>(cmdhlper, fill);
             }
             else if (procInfo.ProcType == ProcType.NonQuery)
             {
-                int re = DbManager.ExecNonQuery(cmdhlper);
-                return re;
+                return DbManager.ExecNonQuery(cmdhlper);
             }
             return null;
         }

@@ -15,9 +15,9 @@ namespace TALTELIO.Framework.ElasticSearch
     {
         BaseQuery _queryDescriptor;
 
-        private ElasticSearchQuery(BaseQuery searchDescriptor)
+        private ElasticSearchQuery(BaseQuery queryDescriptor)
         {
-            _queryDescriptor = searchDescriptor;
+            _queryDescriptor = queryDescriptor;
         }
 
         public BaseQuery QueryDescriptor
@@ -52,11 +52,11 @@ namespace TALTELIO.Framework.ElasticSearch
             return new ElasticSearchQuery(Query<object>.Match(t2 => t2.OnField(fieldName).Query(value).Analyzer(analyzer)));
         }
 
-        public static ElasticSearchQuery And(params ElasticSearchQuery[] esFilters)
+        public static ElasticSearchQuery And(params ElasticSearchQuery[] esQueries)
         {
             // Null entries are dropped, so optional conditions can be passed as null.
-            IEnumerable<ElasticSearchQuery> validFilters = esFilters.Where(item => item != null);
-            if (validFilters.Count() == 0)
+            IEnumerable<ElasticSearchQuery> validQueries = esQueries.Where(item => item != null);
+            if (validQueries.Count() == 0)
             {
                 // Returns null when nothing remains. Because And skips nulls, this result can be
                 // nested in another And.
@@ -64,7 +64,7 @@ namespace TALTELIO.Framework.ElasticSearch
             }
 
             List<Func<QueryDescriptor<object>, BaseQuery>> funcList = new List<Func<QueryDescriptor<object>, BaseQuery>>();
-            foreach (ElasticSearchQuery item in validFilters)
+            foreach (ElasticSearchQuery item in validQueries)
             {
                 // Copy into a local so each lambda returns its own query. Under older C# rules the
                 // loop variable is shared, and every lambda would return the last item.
