@@ -56,9 +56,9 @@ namespace TALTELIO.Belraro.DataSyncService
                 TALTELIO.Framework.ElasticSearch.ElasticSearchQuery.Lk("fILE_ABST", "开发人员", "mmseg")
                 , "xmkfileinfo", 1, 10, ref totalCount);
 
-            foreach (var a in result)
+            foreach (var fileInfo in result)
             {
-                Console.WriteLine(a.FILE_NAME);
+                Console.WriteLine(fileInfo.FILE_NAME);
             }
 
 

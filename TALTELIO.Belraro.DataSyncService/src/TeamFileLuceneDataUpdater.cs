@@ -81,7 +81,7 @@ namespace TALTELIO.Belraro.DataSyncService
                         rowCount = data.Rows.Count;
 
 
-                    DataRowCollection dataRow = data.Rows;
+                    DataRowCollection dataRows = data.Rows;
                     long count = 0;
 
                     LuceneAccess access = new LuceneAccess(DataSyncConfig.TeamFileIndexPath);
@@ -90,7 +90,7 @@ namespace TALTELIO.Belraro.DataSyncService
                     // Existing entries for every file in the batch are removed and committed
                     // first. A row whose rebuild then fails stays out of the index rather than
                     // keeping its old entry.
-                    foreach (DataRow dr in dataRow)
+                    foreach (DataRow dr in dataRows)
                     {
                         string fileID = ParseHelper.Parse<string>(dr["FILE_ID"]);
                         writer.DeleteDocuments(LuceneQuery.Eq("FILE_ID", fileID).LuQuery);
@@ -100,7 +100,7 @@ namespace TALTELIO.Belraro.DataSyncService
                     writer.Dispose();
 
                     writer = access.GetIndexWriter();
-                    foreach (DataRow dr in dataRow)
+                    foreach (DataRow dr in dataRows)
                     {
                         try
                         {
@@ -131,7 +131,7 @@ namespace TALTELIO.Belraro.DataSyncService
                             string fileID = ParseHelper.Parse<string>(dr["FILE_ID"]);
                             string strSavePath = ParseHelper.Parse<string>(dr["SAVE_PATH"]);
                             string strFileName = ParseHelper.Parse<string>(dr["FILE_NAME"]);
-                            int strFileExt = ParseHelper.Parse<int>(dr["FILE_EXT"]);
+                            int fileExt = ParseHelper.Parse<int>(dr["FILE_EXT"]);
                             string fileContent = string.Empty;
                             if (!string.IsNullOrWhiteSpace(strSavePath))
                             {
@@ -152,7 +152,7 @@ namespace TALTELIO.Belraro.DataSyncService
                                 }
                                 else
                                 {
-                                    fileContent = FileHelper.ReadText(strSavePath, (FileType)strFileExt);
+                                    fileContent = FileHelper.ReadText(strSavePath, (FileType)fileExt);
                                 }
                             }
                             // UPDATE_TIME is also stored as a numeric field so it can be
@@ -163,7 +163,7 @@ namespace TALTELIO.Belraro.DataSyncService
 
 
                             doc.Add(new Field("FILE_ID", fileID, Field.Store.YES, Field.Index.NOT_ANALYZED)); //文件ID
-                            doc.Add(new Field("FILE_EXT", strFileExt.ToString(), Field.Store.YES, Field.Index.NOT_ANALYZED)); //文件扩展名
+                            doc.Add(new Field("FILE_EXT", fileExt.ToString(), Field.Store.YES, Field.Index.NOT_ANALYZED)); //文件扩展名
                             doc.Add(new Field("SAVE_PATH", strSavePath, Field.Store.YES, Field.Index.NO)); //文件保存路径
                             doc.Add(new Field("FILE_NAME", strFileName, Field.Store.YES, Field.Index.ANALYZED, Field.TermVector.WITH_POSITIONS_OFFSETS)); //文件名
                             doc.Add(new Field("FILE_CONT", fileContent, Field.Store.YES, Field.Index.ANALYZED, Field.TermVector.WITH_POSITIONS_OFFSETS)); //文件内容
