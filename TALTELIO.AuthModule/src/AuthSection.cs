@@ -21,12 +21,12 @@ namespace TALTELIO.AuthModule
         }
 
         [ConfigurationProperty("authPath", IsDefaultCollection = true)]
-        public AuthPathConnection AuthPathList
+        public AuthPathCollection AuthPathList
         {
             get
             {
                 // Falls back to an empty collection so callers can enumerate without a null check.
-                return (AuthPathConnection)base["authPath"] ?? new AuthPathConnection();
+                return (AuthPathCollection)base["authPath"] ?? new AuthPathCollection();
             }
         }
     }

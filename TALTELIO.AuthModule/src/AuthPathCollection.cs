@@ -6,7 +6,7 @@ namespace TALTELIO.AuthModule
     /// Collection of guarded path rules; each rule is an add element, and duplicate pathInfo values
     /// collapse into one entry because pathInfo is the key.
     /// </summary>
-    public class AuthPathConnection : ConfigurationElementCollection
+    public class AuthPathCollection : ConfigurationElementCollection
     {
         protected override ConfigurationElement CreateNewElement()
         {
