@@ -79,11 +79,11 @@ namespace Nest
         private static bool Equal(JToken v, string term)
         {
             double number;
-            bool flag;
+            bool boolean;
             if (v.Type == JTokenType.Integer || v.Type == JTokenType.Float)
                 return double.TryParse(term, NumberStyles.Float, CultureInfo.InvariantCulture, out number) && number == (double)v;
             if (v.Type == JTokenType.Boolean)
-                return bool.TryParse(term, out flag) && flag == (bool)v;
+                return bool.TryParse(term, out boolean) && boolean == (bool)v;
             return Store.Text(v) == term || Store.Tokens(Store.Text(v)).Contains(term);
         }
 

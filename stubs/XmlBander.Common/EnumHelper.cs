@@ -23,16 +23,16 @@ namespace XmlBander.Common.Enum
         {
             var items = XDocument.Load(path).Root.Elements("Enum").First(e => (string)e.Attribute("Name") == name).Elements("Item");
             var table = new DataTable(name);
-            foreach (var a in items.SelectMany(i => i.Attributes()))
+            foreach (var attribute in items.SelectMany(i => i.Attributes()))
             {
-                if (!table.Columns.Contains(a.Name.LocalName))
-                    table.Columns.Add(a.Name.LocalName);
+                if (!table.Columns.Contains(attribute.Name.LocalName))
+                    table.Columns.Add(attribute.Name.LocalName);
             }
             foreach (var item in items)
             {
                 var row = table.NewRow();
-                foreach (var a in item.Attributes())
-                    row[a.Name.LocalName] = a.Value;
+                foreach (var attribute in item.Attributes())
+                    row[attribute.Name.LocalName] = attribute.Value;
                 table.Rows.Add(row);
             }
             EnumItems = table;
