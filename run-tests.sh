@@ -20,6 +20,7 @@ bash scripts/pg.sh start || exit 1
 # sites start
 bash scripts/site.sh start webservice 8085 || exit 1
 Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 & xvfb=$!; export DISPLAY=:97
+for i in $(seq 100); do [ -e /tmp/.X11-unix/X97 ] && break; sleep 0.1; done
 bash scripts/site.sh start examples/MvcSpreadSite 8091 || exit 1
 
 dotnet test Backend.slnx --no-build -nologo -m:1 2>&1 | tee "$log"
